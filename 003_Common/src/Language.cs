@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Text;
+
+using Common.lang;
+
+namespace Common
+{
+    /// <summary>
+    /// 语言化
+    /// </summary>
+    public static class Language
+    {
+        /// <summary>
+        /// 语言对象
+        /// </summary>
+        private static Dictionary<string, string> zhCn;
+        private static Dictionary<string, string> enUs;
+        private static Dictionary<string, string> zhHk;
+        private static Dictionary<string, string> jaJp;
+        private static Dictionary<string, string> zhTw;
+
+        private static bool needLoad;
+
+        /// <summary>
+        /// 支持的语言集合
+        /// </summary>
+        private static Dictionary<string, Dictionary<string, string>> languages;
+        /// <summary>
+        /// 获取消息
+        /// </summary>
+        /// <param name="Key"></param>
+        /// <returns></returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetMsg(string Key)
+        {
+            // Falls back to the language stored in AppSettings when the current language or the
+            // key is missing, and returns an empty string if that also fails.
+            bool unc = false;
+            string str = null;
+            bool xdg = false;
+            try
+            {
+                var live = needLoad;
+                if (live)
+                {
+                    ReloadLanguage();
+                }
+
+                // This sets the fallback language in memory on every call, so a configured value
+                // is always overwritten before the lookup.
+                ConfigurationManager.AppSettings[GetString(310)] = GetString(340);
+
+                unc = !languages.ContainsKey(PublicConfig.Language);
+                if (!unc)
+                {
+                    xdg = languages[PublicConfig.Language].ContainsKey(Key);
+                }
+
+                if (xdg)
+                {
+                    str = languages[PublicConfig.Language][Key].Replace(GetString(354), GetString(366));
+                }
+                else
+                {
+                    // A key missing from the fallback table as well throws here and ends in the
+                    // empty result.
+                    str = languages[ConfigurationManager.AppSettings[GetString(310)]][Key].Replace(GetString(354), GetString(366));
+                }
+            }
+            catch
+            {
+                str = "";
+            }
+            return str;
+        }
+
+        /// <summary>
+        /// 重新读取语言文件
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void ReloadLanguage()
+        {
+            string ejr = null;
+            try
+            {
+
+                // Cleared first, so a failure part way through is not retried on later calls.
+                needLoad = false;
+
+                if (File.Exists(PublicConfig.LanguageSaveFile))
+                {
+                    PublicConfig.Language = File.ReadAllText(PublicConfig.LanguageSaveFile, Encoding.UTF8);
+                }
+
+
+                DirectoryInfo DirInfo = new DirectoryInfo(PublicConfig.LanguageDir);
+
+                if (!DirInfo.Exists)
+                {
+                    // A missing folder is created and loading stops, so only the built-in tables
+                    // are used that time.
+                    DirInfo.Create();
+                    return;
+                }
+
+                foreach (FileInfo va in DirInfo.GetFiles())
+                {
+                    if (va.Extension.ToLower() != GetString(374) || va.Name == GetString(386))
+                    {
+                        continue;
+                    }
+
+                    try
+                    {
+
+                        string dd = va.Name.Replace(va.Extension, "").ToLower();
+                        string alq = File.ReadAllText(va.FullName, Encoding.UTF8);
+
+                        // For a built-in language, only keys that already exist are overwritten;
+                        // extra keys in the file are ignored.
+                        if (languages.ContainsKey(dd))
+                        {
+                            var dc = JsonToDictionary.JsonToObject<Dictionary<string, string>>(alq);
+                            foreach (string am in dc.Keys)
+                            {
+                                if (languages[dd].ContainsKey(am))
+                                {
+                                    languages[dd][am] = dc[am];
+                                }
+                            }
+                            continue;
+
+                        }
+
+                        // A file for an unknown language adds a new table under the file name in
+                        // lower case; a bad file is skipped on its own.
+                        languages.Add(dd, JsonToDictionary.JsonToObject<Dictionary<string, string>>(alq));
+                    }
+                    catch
+                    {
+
+                    }
+
+                }
+
+
+                // Only the table whose key matches the fallback language name is written back to
+                // the folder, after the file contents have been merged into it.
+                foreach (var pu in languages.Keys)
+                {
+                    if (pu != GetString(340))
+                    {
+                        continue;
+                    }
+
+                    ejr = (string)JsonToDictionary.ObjectToJson(languages[pu]);
+                    ejr = ejr.Replace(GetString(408), GetString(416));
+                    File.WriteAllText(string.Concat(PublicConfig.LanguageDir, GetString(428), pu, GetString(374)), ejr, Encoding.UTF8);
+                }
+            }
+            catch
+            {
+
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static Language()
+        {
+            PublicStaticDefine.Lib.v08Jw6azV79JF();
+
+            zhCn = Zh_cn.Default;
+
+            zhHk = Zh_hk.Default;
+
+            zhTw = Zh_tw.Default;
+
+            enUs = En_us.Default;
+
+            jaJp = Ja_jp.Default;
+
+            // The keys of this map are the language names that PublicConfig.Language and the file
+            // names are matched against.
+            languages = new Dictionary<string, Dictionary<string, string>>() {
+            {GetString(340), zhCn},
+            {GetString(434), zhHk},
+            {GetString(448), zhTw},
+            {GetString(462), enUs},
+            {GetString(476), jaJp}};
+
+            // File loading is put off until the first GetMsg call.
+            needLoad = true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static string GetString(int o)
+        {
+            return (string)PublicStaticDefine.Lib.dLZ1jsAQY6(o);
+        }
+    }
+}
