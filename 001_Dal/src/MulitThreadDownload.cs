@@ -291,7 +291,7 @@ namespace Dal
                         isMoblie = downInfo.IsMobile;
                         // For flv, when the first entry holds both video and audio and there are
                         // several entries, only the last entry is kept.
-                        if (devDownInfo.Type == DownType.flv && downInfo.Durls.Count > 1 && downInfo.Durls[0].VideoAndAudio)
+                        if (devDownInfo.Type == DownType.Flv && downInfo.Durls.Count > 1 && downInfo.Durls[0].VideoAndAudio)
                         {
                             DownInfoDurl download = downInfo.Durls[downInfo.Durls.Count - 1];
                             downInfo.Durls = new List<DownInfoDurl>();

@@ -197,6 +197,12 @@ namespace Common
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetMsg(int o)
+        {
+            return GetString(o);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetString(int o)
         {
             return (string)PublicStaticDefine.Lib.dLZ1jsAQY6(o);

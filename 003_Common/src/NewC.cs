@@ -256,6 +256,12 @@ namespace Common
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string strTr(int id)
+        {
+            return (string)PublicStaticDefine.Lib.dLZ1jsAQY6(id);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetMd5(string str, bool code)
         {
             return code ? MD5HashString(str).ToUpper().Substring(8, 16) : MD5HashString(str).ToUpper();

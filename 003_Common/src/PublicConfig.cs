@@ -20,6 +20,7 @@ namespace Common
         public static string DownloadDir = Application.StartupPath + "\\Downloads"; //保存文件目录
         public static readonly string TempDir = Application.StartupPath + "\\temp"; //保存未开始下载的缓存文件目录
         public static readonly string ImgTempDir = TempDir + "\\img"; //保存图片的目录
+        public const string TMP_FILE_EXT = ".tmp"; //临时文件后缀
         public const bool HighQualityAudio = true; //保存的mp3质量
 
         public static readonly string UpdateUrl = "http://transfer.example/update/v" + RandomMinute; //自动更新地址
@@ -212,5 +213,11 @@ namespace Common
 
         public static bool _1080P = true;//默认开启1080P
         public static bool NotShowAD = true;//不显示广告
+
+        static PublicConfig()
+        {
+            Directory.CreateDirectory(ConfigDir);
+            Directory.CreateDirectory(TempDir);
+        }
     }
 }

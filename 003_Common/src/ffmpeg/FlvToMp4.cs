@@ -30,7 +30,7 @@ namespace Common.ffmpeg
 
         private static string GetString(int id)
         {
-            return (string)QvLQO7aygXue7swV8V.OSAD7VQUxx3LcL0LbW.dLZ1jsAQY6(id);
+            return (string)PublicStaticDefine.Lib.dLZ1jsAQY6(id);
         }
 
         private string GetArgs(List<string> o)
