@@ -100,7 +100,7 @@ namespace Common
                 {
                     if (_bilibiliCookie == "" && File.Exists(BilibiliCookieFilePath))
                     {
-                        _bilibiliCookie = File.ReadAllText(BilibiliCookieFilePath, System.Text.Encoding.UTF8);
+                        _bilibiliCookie = Aes.Decrypt_AES(File.ReadAllText(BilibiliCookieFilePath, System.Text.Encoding.UTF8));
                     }
                 }
                 catch
