@@ -195,7 +195,7 @@ namespace Common.ffmpeg
             try
             {
                 process.StartInfo.FileName = ffmpegPath;
-                process.StartInfo.Arguments = "-i " + quoteArg(tempFile) + " " + quoteArg(this._saveTempFilePath);
+                process.StartInfo.Arguments = "-f concat -safe 0 -i " + quoteArg(tempFile) + " " + quoteArg(this._saveTempFilePath);
                 process.StartInfo.UseShellExecute = false;
                 process.StartInfo.CreateNoWindow = true;
                 process.StartInfo.RedirectStandardError = true;
