@@ -19,8 +19,7 @@ namespace Common
         {
             try
             {
-                // The cid is appended directly to the configured prefix, with no separator added.
-                string RealDownloadXmlpath = string.Format("{0}{1}", PublicConfig.HttpProt, cid);
+                string RealDownloadXmlpath = string.Format("{0}://comment.bilibili.com/{1}.xml", PublicConfig.HttpProt, cid);
                 //下载xml
                 string txt = NewC.GET_HTTP(RealDownloadXmlpath, "", false);//获取xml文件
                 File.WriteAllText(saveFilePath, txt, Encoding.UTF8);//保存xml
