@@ -86,7 +86,7 @@ namespace Common
             uri = new Uri((string) url);
             request = new RestRequest(Method.GET);
             request.AddHeader("X-Requested-With", "XMLHttpRequest");
-            request.AddHeader("Host", uri.Scheme + "://" + uri.Host);
+            request.AddHeader("Host", uri.Authority);
             foreach (var items in ((string) cookie).Split(new[] {';'}))
             {
                 try
@@ -920,10 +920,10 @@ namespace Common
                     gra.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias; //消除锯齿
                     gra.FillEllipse(tb, new Rectangle(Point.Empty, size));
                 }
-                bmp.Save(Temp_FilePath);
+                using (var file = File.Create(Temp_FilePath)) bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
                 return Temp_FilePath;
             }
-            image1.Save(Temp_FilePath);
+            using (var file = File.Create(Temp_FilePath)) image1.Save(file, image1.RawFormat);
             return Temp_FilePath;
         }
 
