@@ -214,7 +214,7 @@ namespace Common
             {
                 FileVersionInfo BiliDriver = FileVersionInfo.GetVersionInfo(FilePath);
                 var FLVer = BiliDriver.FileMajorPart + "." + BiliDriver.FileMinorPart;
-                return Convert.ToInt32(FLVer);
+                return Convert.ToInt32(FLVer.Replace(".", ""));
             }
             catch
             {
