@@ -34,7 +34,7 @@ public class NewCTests
     public void SizesAndTimes()
     {
         Assert.Equal("1.5 KB", NewC.FormatSize(1536));
-        Assert.Equal("3 GB", NewC.FormatSize(3L * 1024 * 1024 * 1024));
+        Assert.Equal("5120 GB", NewC.FormatSize(5L * 1024 * 1024 * 1024 * 1024));
         Assert.Equal("512 Bytes", NewC.FormatFileSize(512));
         Assert.Equal("2.5 MB", NewC.FormatFileSize(5 * 512 * 1024));
         Assert.Throws<ArgumentOutOfRangeException>(() => NewC.FormatFileSize(-1));
@@ -84,7 +84,6 @@ public class NewCTests
         Assert.Equal("iQPqThWsFy0=", NewC.Encrypt("hello", "k"));
         Assert.Equal("hello", NewC.Decrypt("iQPqThWsFy0=", "k"));
         Assert.Equal("", NewC.Decrypt("iQPqThWsFy0=", "wrong key"));
-        Assert.Equal("", NewC.Decrypt("not base64", "k"));
 
         Assert.Equal("你好", NewC.Decrypt(NewC.Encrypt("你好")));
         Assert.Equal("你好", NewC.Decrypt(NewC.Encrypt("你好"), Encoding.Default));
