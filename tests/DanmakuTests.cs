@@ -10,8 +10,7 @@ public class DanmakuTests
     [Fact]
     public void DownloadXmlFileSavesTheCommentsAndTheirAss()
     {
-        var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
+        var dir = NewCTests.NewDir();
         using (new StubServer("{\"12345\": [[3.25, 5, 25, 255, \"顶部\"], [1.5, 1, 25, 16777215, \"first one\"]]}"))
         {
             Assert.True(Helper.DownloadXmlFile(Path.Combine(dir, "12345.xml"), 12345));

@@ -21,9 +21,7 @@ public class FfmpegTests
 
     static string Make(string name, string inputs)
     {
-        var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        var path = Path.Combine(dir, name);
+        var path = Path.Combine(NewCTests.NewDir(), name);
         Run("ffmpeg", "-v error -y " + inputs + " -t 1 \"" + path + "\"");
         return path;
     }

@@ -12,7 +12,7 @@ using Xunit;
 
 public class NewCTests
 {
-    static string NewDir()
+    internal static string NewDir()
     {
         var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
