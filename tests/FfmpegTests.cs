@@ -19,10 +19,10 @@ public class FfmpegTests
         return output;
     }
 
-    static string Make(string name, string inputs)
+    static string Make(string name, string inputs, int seconds = 1)
     {
         var path = Path.Combine(NewCTests.NewDir(), name);
-        Run("ffmpeg", "-v error -y " + inputs + " -t 1 \"" + path + "\"");
+        Run("ffmpeg", "-v error -y " + inputs + " -t " + seconds + " \"" + path + "\"");
         return path;
     }
 
@@ -63,7 +63,8 @@ public class FfmpegTests
     [Fact]
     public void FormatMp4WritesTheFileAnewUnderItsOwnName()
     {
-        var path = Make("video.mp4", "-f lavfi -i testsrc=size=64x48:rate=10 -f flv");
+        // Long enough for the converter to report its progress while it runs.
+        var path = Make("video.mp4", "-f lavfi -i testsrc=size=320x240:rate=25 -f flv", 60);
         Assert.Equal("flv", Probe(path).format);
 
         var format = new FormatMp4(path);
@@ -73,6 +74,33 @@ public class FfmpegTests
         Assert.False(format.isError);
         Assert.Contains("mp4", Probe(path).format);
         Assert.False(File.Exists(path + PublicConfig.TMP_FILE_EXT));
+        Assert.StartsWith("totalsec=60 ", format.progressStr);
+        Assert.InRange(format.progress, 1, 100);
+    }
+
+    [Fact]
+    public void FormatMp4KeepsTheFileWhenTheConversionFails()
+    {
+        var path = Path.Combine(NewCTests.NewDir(), "video.mp4");
+        File.WriteAllText(path, "not a video");
+        var ffmpeg = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OrderExe", "ad_f.exe");
+        foreach (var converterMissing in new[] { false, true })
+        {
+            if (converterMissing) File.Move(ffmpeg, ffmpeg + ".off");
+            try
+            {
+                var format = new FormatMp4(path);
+                format.Start();
+                WaitFor(() => format.isComplete);
+                Assert.True(format.isError);
+            }
+            finally
+            {
+                if (converterMissing) File.Move(ffmpeg + ".off", ffmpeg);
+            }
+            Assert.Equal("not a video", File.ReadAllText(path));
+            Assert.False(File.Exists(path + PublicConfig.TMP_FILE_EXT));
+        }
     }
 
     [Fact]

@@ -121,13 +121,22 @@ namespace Common.ffmpeg
                 // Finish must wait until the process has exited, so that the output file is
                 // complete before its existence is checked.
                 process.WaitForExit();
+                int exitCode = process.ExitCode;
                 process.Close();
+                if (exitCode != 0)
+                    throw new Exception(string.Format("ffmpeg exit code {0}", exitCode));
                 Finish();
             }
             catch (System.Exception ex)
             {
-                // Both flags are set so callers polling isComplete stop waiting, and isError tells
-                // them it failed.
+                // A failed or partial output is dropped and the moved original is restored under
+                // its own name. Both flags are set so callers polling isComplete stop waiting, and
+                // isError tells them it failed.
+                if (File.Exists(inputFilePath))
+                {
+                    File.Delete(outputFilePath);
+                    File.Move(inputFilePath, outputFilePath);
+                }
                 this.isComplete = this.isError = true;
                 this.errStr = ex.Message.ToString();
             }
@@ -146,14 +155,14 @@ namespace Common.ffmpeg
                     s = s.ToLower();
                     MatchCollection match;
 
-                    match = Regex.Matches(s, "(duration: (\\d*):(\\d*):(\\d*).(\\d*))");
+                    match = Regex.Matches(s, "(duration: ((\\d*):(\\d*):(\\d*).(\\d*)))");
                     if (match.Count > 0)
                     {
-                        totalsec = strToTime(match[0].Groups[1].Value);
+                        totalsec = strToTime(match[0].Groups[2].Value);
                     }
 
                     long currentsec = 0;
-                    match = Regex.Matches(s, "(time=(\\d*):(\\d*):(\\d*).(\\d*))");
+                    match = Regex.Matches(s, "(time=((\\d*):(\\d*):(\\d*).(\\d*)))");
                     if (match.Count > 0)
                     {
                         currentsec = strToTime(match[0].Groups[2].Value);
@@ -205,10 +214,10 @@ namespace Common.ffmpeg
         private long strToTime(string d)
         {
             // A fixed date is prepended so that a bare time such as 00:01:30.50 parses as a
-            // DateTime.
+            // DateTime; that date's own seconds are taken off again, leaving the time in seconds.
             d = "2001/1/1 " + d;//容错
             DateTime dt = Convert.ToDateTime(d);
-            return NewC.ConvertDateTimeInt(dt.AddHours(8));
+            return NewC.ConvertDateTimeInt(dt.AddHours(8)) - NewC.ConvertDateTimeInt(dt.Date.AddHours(8));
         }
     }
 }
