@@ -130,4 +130,18 @@ public class FfmpegTests
         Assert.Equal("video,audio", Probe(output).streams);
         Assert.All(tracks, s => Assert.False(File.Exists(s)));
     }
+
+    [Fact]
+    public void MergeVideoKeepsTheSegmentsWhenFfmpegWritesNothing()
+    {
+        var segment = Path.Combine(NewCTests.NewDir(), "1.mp4");
+        File.WriteAllText(segment, "not a video");
+
+        var merge = new MergeVideo(new List<string> { segment }, segment + ".out.mp4");
+        merge.Start();
+        WaitFor(() => merge.isExit || merge.isError);
+
+        Assert.True(merge.isError);
+        Assert.True(File.Exists(segment));
+    }
 }

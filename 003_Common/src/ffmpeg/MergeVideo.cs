@@ -218,13 +218,17 @@ namespace Common.ffmpeg
         /// </summary>
         void readOutput()
         {
-            // Both the monitor thread and the worker thread reach this method. The flag makes
-            // whichever call comes second return without moving anything.
-            if (isComplete)
-                return;
-            isComplete = true;
+            // Both the monitor thread and the worker thread reach this method. The flag, checked
+            // and set under a lock, makes whichever call comes second return without moving
+            // anything.
+            lock (_files)
+            {
+                if (isComplete)
+                    return;
+                isComplete = true;
+            }
             // Retries once a second until the move succeeds, for example while the output is still
-            // held open. There is no retry limit.
+            // held open. With no output to move at all, the merge has failed.
             while (true)
             {
                 try
@@ -247,6 +251,12 @@ namespace Common.ffmpeg
                     if (PublicConfig.Debug)
                     {
                         MessageBox.Show(e.ToString());
+                    }
+                    if (!File.Exists(_saveTempFilePath))
+                    {
+                        isError = true;
+                        errStr = e.Message;
+                        break;
                     }
                     Thread.Sleep(1000);
                 }
