@@ -23,9 +23,9 @@ namespace Common.ffmpeg
         public FlvToMp4(string _fromFilePath)
         {
             fromFilePath = _fromFilePath;
-            // The output path is the source path with its extension text removed and a new suffix
-            // appended.
-            this.toFilePath = _fromFilePath.Replace(new System.IO.FileInfo(_fromFilePath).Extension, "") + GetString(91618);
+            // The output path is the source path with its extension cut from the end and a new
+            // suffix appended.
+            this.toFilePath = _fromFilePath.Remove(_fromFilePath.Length - new System.IO.FileInfo(_fromFilePath).Extension.Length) + GetString(91618);
         }
 
         private static string GetString(int id)
@@ -68,13 +68,16 @@ namespace Common.ffmpeg
                 _cath.IsBackground = true;
                 _cath.Start();
                 proc.WaitForExit();
+                int exitCode = proc.ExitCode;
                 proc.Close();
+                if (exitCode != 0)
+                    throw new Exception(string.Format("ffmpeg exit code {0}", exitCode));
                 EXIT();
             }
             catch (Exception ex)
             {
-                // On failure, isComplete stops the reader loop, but isExit stays false and the
-                // source file is kept.
+                // On failure, an error exit of the converter included, isComplete stops the reader
+                // loop, but isExit stays false and the source file is kept.
                 this.isError = true;
                 this.isComplete = true;
                 errStr = ex.Message.ToString();
@@ -136,8 +139,9 @@ namespace Common.ffmpeg
                 return;
             }
             isComplete = true;
-            // Retries the delete until it succeeds, since the file can stay locked for a moment
-            // after the converter exits. The loop stops early only when PublicVar.IsExit is set.
+            // Retries the delete every 100 ms until it succeeds, since the file can stay locked for
+            // a moment after the converter exits. The loop stops early only when PublicVar.IsExit
+            // is set.
             while (!PublicVar.IsExit)
             {
                 try
@@ -147,6 +151,7 @@ namespace Common.ffmpeg
                 }
                 catch
                 {
+                    System.Threading.Thread.Sleep(100);
                 }
             }
             // isExit is set only after the original file is gone or the application is exiting.
