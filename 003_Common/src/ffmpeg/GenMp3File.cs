@@ -54,8 +54,7 @@ namespace Common.ffmpeg
                 t2.Start();
 
                 p.WaitForExit();
-                // Close lets this same Process object be started again by GetMp3FileSecsByOffsecs
-                // to probe the output file.
+                // GetMp3FileSecsByOffsecs probes the output file with a process of its own.
                 p.Close();
 
                 long currentTimeSecs;
@@ -94,18 +93,18 @@ namespace Common.ffmpeg
                 {
                     string strline = (string)p.StandardError.ReadLine();
                     MatchCollection mc;
-                    mc = Regex.Matches(strline.ToLower(), "duration.*?(\\d*):(\\d*):(\\d*)");
+                    mc = Regex.Matches(strline.ToLower(), "duration.*?((\\d*):(\\d*):(\\d*))");
 
                     if (mc.Count > 0)
                     {
                         tempTimeSecs = GetSecsByTimeStr(mc[0].Groups[1].Captures[0].Value);
                     }
 
-                    mc = Regex.Matches(strline.ToLower(), "time=(\\d*):(\\d*):(\\d*)");
+                    mc = Regex.Matches(strline.ToLower(), "time=((\\d*):(\\d*):(\\d*))");
                     Int64 CurrentTime;
                     if (mc.Count > 0)
                     {
-                        CurrentTime = GetSecsByTimeStr(mc[0].Groups[2].Captures[0].Value);
+                        CurrentTime = GetSecsByTimeStr(mc[0].Groups[1].Captures[0].Value);
                         // Float division means a tempTimeSecs of 0, before any duration line is
                         // seen, gives Infinity or NaN instead of throwing.
                         progress = (float)CurrentTime / (float)tempTimeSecs * 100;
@@ -147,6 +146,7 @@ namespace Common.ffmpeg
         {
             try
             {
+                Process p = new Process();
                 p.StartInfo.FileName = ffmegfilepath;
                 p.StartInfo.Arguments = String.Format(Language.GetMsg(20151), saveFilePath);
                 p.StartInfo.UseShellExecute = false;
@@ -155,9 +155,10 @@ namespace Common.ffmpeg
                 p.Start();
                 p.WaitForExit();
                 string strline = (string)p.StandardError.ReadToEnd();
+                p.Close();
 
                 MatchCollection mc;
-                mc = Regex.Matches(strline.ToLower(), "duration.*?(\\d*):(\\d*):(\\d*)");
+                mc = Regex.Matches(strline.ToLower(), "duration.*?((\\d*):(\\d*):(\\d*))");
                 if (mc.Count > 0)
                 {
                     return GetSecsByTimeStr(mc[0].Groups[1].Captures[0].Value);
@@ -169,10 +170,10 @@ namespace Common.ffmpeg
         Int64 GetSecsByTimeStr(string o)
         {
             // A date is prefixed so that Convert.ToDateTime can parse a string holding only a
-            // time.
+            // time; that date's own seconds are taken off again, leaving the time in seconds.
             o = "2015-01-01 " + o;
             DateTime interval = Convert.ToDateTime(o);
-            return NewC.ConvertDateTimeInt(interval.AddHours(8));
+            return NewC.ConvertDateTimeInt(interval.AddHours(8)) - NewC.ConvertDateTimeInt(interval.Date.AddHours(8));
         }
     }
 }
