@@ -44,6 +44,25 @@ public class HttpTests
     }
 
     [Fact]
+    public void DownFileTakesUpWhereABrokenTransferStopped()
+    {
+        var path = Path.Combine(NewCTests.NewDir(), "f.bin");
+        File.WriteAllText(path + ".tmp", "01234");
+        using (var server = new WebServer(c =>
+        {
+            if (c.Request.Headers["Range"] == "bytes=5-")
+            {
+                c.Response.StatusCode = 206;
+                WebServer.Send(c, Encoding.ASCII.GetBytes("56789"));
+            }
+            else
+                WebServer.Send(c, Encoding.ASCII.GetBytes("0123456789"));
+        }))
+            NewC.DownFile(server.Url + "f.bin", path);
+        Assert.Equal("0123456789", File.ReadAllText(path));
+    }
+
+    [Fact]
     public void RedirectAndLengthHeaders()
     {
         using (var server = new WebServer(c =>

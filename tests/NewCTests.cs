@@ -120,6 +120,11 @@ public class NewCTests
         Assert.True(NewC.RegProtocol());
         using (var command = Registry.ClassesRoot.OpenSubKey(@"BiliDan\Shell\Open\Command"))
             Assert.Equal("\"" + Application.ExecutablePath + "\" \"%1\"", command.GetValue(""));
+        var emulationKey = @"Software\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_BROWSER_EMULATION";
+        Registry.CurrentUser.DeleteSubKeyTree(emulationKey, false);
+        NewC.SetIEVer();
+        using (var emulation = Registry.CurrentUser.OpenSubKey(emulationKey))
+            Assert.Equal(9999, emulation.GetValue(Process.GetCurrentProcess().ProcessName + ".exe"));
 
         // tests/Tests.csproj gives this assembly version 1.2.
         Assert.Equal(12, NewC.GetVer(typeof(NewCTests).Assembly.Location));

@@ -91,7 +91,7 @@ namespace Common
             {
                 try
                 {
-                    var item = items.Split(new[] {'='});
+                    var item = items.Split(new[] {'='}, 2);
                     if (!item[0].Contains(","))
                     {
                         request.AddCookie(item[0].Trim(), item[1].Trim());
@@ -118,7 +118,7 @@ namespace Common
             {
                 try
                 {
-                    var item = items.Split(new[] {'='});
+                    var item = items.Split(new[] {'='}, 2);
                     request.AddCookie(item[0].Trim(), item[1].Trim());
                 }
                 catch
@@ -325,10 +325,12 @@ namespace Common
                     oReq.Referer = url;
                     oReq.CookieContainer = new CookieContainer();
                     oReq.ReadWriteTimeout = 120000;
+                    if (File.Exists(filePath + ".tmp"))
+                        oReq.AddRange(new FileInfo(filePath + ".tmp").Length);
                     using (var mResponse = (HttpWebResponse) oReq.GetResponse())
                     {
                         using (var output = new FileStream(filePath + ".tmp",
-                            File.Exists(filePath + ".tmp") ? FileMode.Append : FileMode.Create))
+                            mResponse.StatusCode == HttpStatusCode.PartialContent ? FileMode.Append : FileMode.Create))
                         {
                             using (var responseStream = mResponse.GetResponseStream())
                             {
@@ -778,6 +780,9 @@ namespace Common
             return dic.ContainsKey(key) ? dic[key] : string.Empty;
         }
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static ImageSource ChangeBitmapToImageSource(Bitmap bitmap)
         {
@@ -787,6 +792,7 @@ namespace Common
                 var wpfBitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
                     hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty,
                     BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
                 return wpfBitmap;
             }
             catch
@@ -803,6 +809,7 @@ namespace Common
             var wpfBitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
                 hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty,
                 BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(hBitmap);
             bitmap.Dispose();
             if (delFile)
             {
@@ -990,13 +997,13 @@ namespace Common
                 var processName = Process.GetCurrentProcess().ProcessName + ".exe";
                 var softwareRegisterCU = Registry.CurrentUser;
                 var software =
-                    softwareRegisterCU.OpenSubKey(@"Software\Microsoft\Internet Explorer\MAIN\FeatureControl\",
+                    softwareRegisterCU.CreateSubKey(@"Software\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_BROWSER_EMULATION",
                         RegistryKeyPermissionCheck.ReadWriteSubTree);
                 if (software == null) return;
                 try
                 {
                     software.SetValue(processName, 9999);
-                    softwareRegisterCU.Close();
+                    software.Close();
                 }
                 catch (Exception ex)
                 {
