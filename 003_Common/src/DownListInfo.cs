@@ -74,11 +74,9 @@ namespace Common
                 {
                     DownListInfo.infos.Add(Info);
                 }
+                // Saved under the lock, so no other thread changes the list while it is written.
+                SaveInfoToFile();
             }
-           
-            // Runs after the lock is released, so it can serialize the list while another thread
-            // is changing it.
-            SaveInfoToFile();
         }
 
         /// <summary>

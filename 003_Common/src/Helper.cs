@@ -53,6 +53,7 @@ namespace Common
                 process.Start();//启动转换程序
                 // Blocks the caller until the converter exits.
                 process.WaitForExit();//等待转换完成
+                process.Close();
             }
             catch { }
         }

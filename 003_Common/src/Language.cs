@@ -50,9 +50,9 @@ namespace Common
                     ReloadLanguage();
                 }
 
-                // This sets the fallback language in memory on every call, so a configured value
-                // is always overwritten before the lookup.
-                ConfigurationManager.AppSettings[GetString(310)] = GetString(340);
+                // The fallback language is the one configured in AppSettings, or this default
+                // when none is configured.
+                string fallback = ConfigurationManager.AppSettings[GetString(310)] ?? GetString(340);
 
                 unc = !languages.ContainsKey(PublicConfig.Language);
                 if (!unc)
@@ -68,7 +68,7 @@ namespace Common
                 {
                     // A key missing from the fallback table as well throws here and ends in the
                     // empty result.
-                    str = languages[ConfigurationManager.AppSettings[GetString(310)]][Key].Replace(GetString(354), GetString(366));
+                    str = languages[fallback][Key].Replace(GetString(354), GetString(366));
                 }
             }
             catch

@@ -28,12 +28,12 @@ namespace Common
         public static string DownloadUrlStart = "http://transfer.example"; //下载地址头
         public static readonly string AutoUpInfo = "http://transfer.example/updateinfo.txt?r=" + RandomMinute; //文档说明地址的地址
         public static readonly string FFMPEGFilePath = OrderExeDir + "\\ad_f.exe"; //ffmpeg执行文件
-        public static string FFMPEGAutoUpdate = OrderExeDir + "ffmpeg.update"; //自动更新下载位置local
-        public static string FFMPEGUpdateUrlPath = "http://transfer.example/update/FFMPEG/" + RandomMinute; //更新ffmpeg下载服务器
+        public static string FFMPEGAutoUpdate = OrderExeDir + "\\ffmpeg.update"; //自动更新下载位置local
+        public static string FFMPEGUpdateUrlPath = "https://transfer.example/update/FFMPEG/" + RandomMinute; //更新ffmpeg下载服务器
         public static readonly string UnzipFilePath = Application.StartupPath + "\\Unzip.exe";  //7-ZIP压缩包解压工具
         public static readonly string UnzipUrlPath = "http://transfer.example/update/Unzip/" + RandomMinute; //解压工具下载地址
         static string _ffmpegFileMD5 = string.Empty;
-        public static readonly string FFMPEGFileMD5Url = "http://transfer.example/update/FFMPEGMD5/" + RandomMinute; //ffmpeg的MD5值下载地址
+        public static readonly string FFMPEGFileMD5Url = "https://transfer.example/update/FFMPEGMD5/" + RandomMinute; //ffmpeg的MD5值下载地址
         public static readonly string Danmu2AssFilePath = OrderExeDir + "\\danmu2ass.exe";  //弹幕转字幕执行文件
         public static readonly string IronPythonModules = OrderExeDir + "\\IronPython.Modules.dll";  //IronPython.Modules.dll文件
         public static readonly string MicrosoftDynamic = OrderExeDir + "\\Microsoft.Dynamic.dll";          //Microsoft.Dynamic.dll文件
@@ -53,7 +53,7 @@ namespace Common
         public static readonly string ShowFilepath = Application.StartupPath + "\\showF"; //是否显示文件
         public static bool TaskBlank = true;  //是否为空白新建任务
         public static bool GetBarrage = false;  //是否获取弹幕
-        public static readonly string CurlPath = OrderExeDir + "\\curl.ssl.exe";//执行程序路径
+        public static readonly string CurlPath = OrderExeDir + "\\curl.exe";//执行程序路径
         public static string CurlMd5 = "C988EB245123D36C027F1DA5CD0F9AB4";        //执行程序MD5
         public static readonly string CurlSSLPath = OrderExeDir + "\\curl.ssl.exe";//执行程序路径
         public static string CurlSSLMd5 = "2DFC1C49A08139FE246CAD9A069BBE53";        //执行程序MD5 curlssl
@@ -78,7 +78,7 @@ namespace Common
         public static bool LowProfile = false; //低调模式，自动关闭一些窗口（视频下载前的窗口），
         public static string CloseFIPSPath = OrderExeDir + "\\ad_f.exe";  //关闭F执行文件
         public static int CloseFIPSFileLength = 11264; //关闭F执行文件长度
-        public static string CloseFIPSUrl = MicrosoftScriptingMetadataUrlPath = "http://transfer.example/update/CloseF/" + new System.Random().NextDouble(); //CloseFIPSUrl下载服务器
+        public static string CloseFIPSUrl = "http://transfer.example/update/CloseF/" + new System.Random().NextDouble(); //CloseFIPSUrl下载服务器
         public static string BilibiliCookieFilePath = ConfigDir + "\\Bili.ini"; //b站Cookie配置文件
         static string _bilibiliCookie = "";
         public static string BilibiliCookie         //b站Cookie
@@ -168,16 +168,20 @@ namespace Common
 
         public static bool AutoFlvToMp4 = true; //下载结束的时候自动修改为mp4格式
         static string _logData = "";//完成下载记录日志
+        static readonly object _logData_lock = new object();
         public static string LogData    //完成下载的视频文件
         {
             set
             {
                 if (ShowLog)
                 {
-                    //等待上一条被取走
-                    while (_logData != "")
-                        System.Threading.Thread.Sleep(10);
-                    _logData = value;
+                    lock (_logData_lock)
+                    {
+                        //等待上一条被取走
+                        while (_logData != "")
+                            System.Threading.Thread.Sleep(10);
+                        _logData = value;
+                    }
                 }
             }
             get
