@@ -119,6 +119,10 @@ namespace Dal
 
                     s = Data.ParseData(JsonResult, Av, NeedBan);
                 }
+                else
+                {
+                    throw;
+                }
             }
 
             return s;
@@ -382,15 +386,15 @@ namespace Dal
                     }
 
                     int Index = 0;
+                    List<string> Filtered = new List<string>(AllUrls);
                     foreach (string CandidateUrl in AllUrls)
                     {
                         Index++;
 
-                        List<string> Filtered = new List<string>(AllUrls);
-
                         if (GetMatchCount(RegexMatches(CandidateUrl, LookupText(1842))) != 0)
                         {
-                            RemoveStringAt(Filtered, Index - 1);
+                            // Index counts the candidates still in Filtered.
+                            RemoveStringAt(Filtered, --Index);
                         }
 
                         Urls = (string[])ToStringArray(Filtered);
@@ -1019,7 +1023,7 @@ namespace Dal
             return (string)ConcatStringArray(new string[] { Common.PublicConfig.HttpProt, (string)LookupText(5514), (string)Substring2(h.ToString(), 0, GetBuilderLength(h) - 1), (string)LookupText(4584), Sign });
         }
 
-        private static string ToHashText(object Bytes) => ((IEnumerable<byte>)ComputeHash2(CreateMd5(), Bytes)).Aggregate(string.Empty, (Text, Value) => string.Concat(Text, Value.ToString()));
+        private static string ToHashText(object Bytes) => ((IEnumerable<byte>)ComputeHash2(CreateMd5(), Bytes)).Aggregate(string.Empty, (Text, Value) => string.Concat(Text, Value.ToString("x2")));
 
         public static int GetAnimeCIDForAv(int Av)
         {

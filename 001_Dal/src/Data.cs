@@ -261,9 +261,9 @@ namespace Dal
             if (BilibiliHtmlInitialState != (string)LookupText(8384)) __INITIAL_STATE__ = Common.JsonToDictionary.JsonToObject<BiliHtmlInitialState>(BilibiliHtmlInitialState);
 
             MatchCollection mc;
-            // When line 231 skipped deserialization, __INITIAL_STATE__ is still null here and this
-            // dereference throws out of BuildPartsFromHtml and out of ParseData.
-            if (__INITIAL_STATE__.VideoData != null)
+            // When line 231 skipped deserialization, __INITIAL_STATE__ is still null here, and the
+            // parts come from the page's regex and CID fallbacks below.
+            if (__INITIAL_STATE__ != null && __INITIAL_STATE__.VideoData != null)
             {
                 // The parsed state is the preferred source: each page item gives its own CID, page
                 // number and part title, and no request is made for them.
@@ -282,30 +282,36 @@ namespace Dal
                 return ReTurnData;
             }
 
-            // Fallback when the initial state has no VideoData: the same JSON text is read again
-            // as a loose dictionary and the list under the LookupText(8396) key is walked item by
-            // item.
-            var Data = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(BilibiliHtmlInitialState);
-            // The "as" cast yields null when the value is not an ArrayList, and the foreach below
-            // then throws; a missing key throws KeyNotFoundException from the indexer.
-            var SourceSoureList = Data[(string)LookupText(8396)] as ArrayList;
-
-            foreach (Dictionary<string, object> SourceSoureItem in SourceSoureList)
+            if (__INITIAL_STATE__ != null)
             {
-                ReTurnData.Add(new BiliPInfo
+                // Fallback when the initial state has no VideoData: the same JSON text is read
+                // again as a loose dictionary and the list under the LookupText(8396) key is walked
+                // item by item.
+                var Data = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(BilibiliHtmlInitialState);
+                // The "as" cast yields null when the value is not an ArrayList, and the foreach
+                // below then throws; a missing key throws KeyNotFoundException from the indexer.
+                var SourceSoureList = Data[(string)LookupText(8396)] as ArrayList;
+
+                foreach (Dictionary<string, object> SourceSoureItem in SourceSoureList)
                 {
-                    Av = s.Av,
-                    Cid = System.Convert.ToInt32(SourceSoureItem[(string)LookupText(4136)]),
-                    PName = string.Concat(SourceSoureItem[(string)LookupText(8412)],
-                     LookupText(8390), SourceSoureItem[(string)LookupText(4068)]),
-                    Name = s.Title,
-                    Provinces = Common.NewC.GetProvinces(s.Title),
-                    P = (double)Convert.ToInt32(SourceSoureItem[(string)LookupText(8412)])
-                }); ;
+                    ReTurnData.Add(new BiliPInfo
+                    {
+                        Av = s.Av,
+                        Cid = System.Convert.ToInt32(SourceSoureItem[(string)LookupText(4136)]),
+                        PName = string.Concat(SourceSoureItem[(string)LookupText(8412)],
+                         LookupText(8390), SourceSoureItem[(string)LookupText(4068)]),
+                        Name = s.Title,
+                        Provinces = Common.NewC.GetProvinces(s.Title),
+                        P = (double)Convert.ToInt32(SourceSoureItem[(string)LookupText(8412)])
+                    }); ;
+                }
+                // Parts found in the dictionary list are the answer; the page's regexes are
+                // read only when it holds none.
+                if (ReTurnData.Count > 0)
+                {
+                    return ReTurnData;
+                }
             }
-            // Entries from the dictionary list are kept, and a match of this regex appends more
-            // parts after them, numbered from 1 again by match position, so P values can repeat
-            // within the returned list.
             mc = Regex.Matches((string)Html, (string)LookupText(8424));
             if (mc.Count > 0)
             {
@@ -440,17 +446,19 @@ namespace Dal
             string htmlCode = string.Empty;
             try
             {
-                var wc = new WebClient();
-                wc.Encoding = Encoding.UTF8;
-                SetHeader(GetHeaders(wc), LookupText(9200), Common.PublicConfig.Accept_Language);
-                SetHeader(GetHeaders(wc), LookupText(9234), LookupText(9262));
-                SetHeader(GetHeaders(wc), LookupText(9362), LookupText(9380));
-                // The uploader id goes into the request body; any network or JSON failure is
-                // swallowed and leaves UpImage as it was.
-                htmlCode = (string)UploadString2(wc, ConcatTwo(Common.PublicConfig.HttpProt, LookupText(9450)), LookupText(9536), ConcatTwo(LookupText(9548), GetMid(VideoInfo)));
+                using (var wc = new WebClient())
+                {
+                    wc.Encoding = Encoding.UTF8;
+                    SetHeader(GetHeaders(wc), LookupText(9200), Common.PublicConfig.Accept_Language);
+                    SetHeader(GetHeaders(wc), LookupText(9234), LookupText(9262));
+                    SetHeader(GetHeaders(wc), LookupText(9362), LookupText(9380));
+                    // The uploader id goes into the request body; any network or JSON failure is
+                    // swallowed and leaves UpImage as it was.
+                    htmlCode = (string)UploadString2(wc, ConcatTwo(Common.PublicConfig.HttpProt, LookupText(9450)), LookupText(9536), ConcatTwo(LookupText(9548), GetMid(VideoInfo)));
 
-                var upInfo = Common.JsonToDictionary.JsonToObject<Mode.Bilibili.BiliUpInfo>(htmlCode);
-                SetUpImage(VideoInfo, GetUpFace(GetData(upInfo)));
+                    var upInfo = Common.JsonToDictionary.JsonToObject<Mode.Bilibili.BiliUpInfo>(htmlCode);
+                    SetUpImage(VideoInfo, GetUpFace(GetData(upInfo)));
+                }
             }
             catch
             {

@@ -64,16 +64,19 @@ namespace Dal
             int type = (int)((object[])o)[1];
             string ck = string.Format(GetStringById(9778), cid, type);
             // The key joins cid and type, so each pair is posted at most once while
-            // analysisClickList keeps it.
-            exist = PublicConfig.analysisClickList.Contains(ck);//是否该用户已经请求过访问统计
-            if (!exist)
+            // analysisClickList keeps it; the check and the add run under one lock.
+            lock (PublicConfig.analysisClickList)
             {
-                // The key is added before the POST, so a failed POST is not retried.
-                PublicConfig.analysisClickList.Add(ck);
-            }
-            else
-            {
-                return;
+                exist = PublicConfig.analysisClickList.Contains(ck);//是否该用户已经请求过访问统计
+                if (!exist)
+                {
+                    // The key is added before the POST, so a failed POST is not retried.
+                    PublicConfig.analysisClickList.Add(ck);
+                }
+                else
+                {
+                    return;
+                }
             }
             string url = PublicConfig.HttpProt + GetStringById(9796);
             NewC.POST_HTTP(url, string.Format(GetStringById(9878), cid, type), "", false);//无返回数据

@@ -256,9 +256,9 @@ namespace Dal
                         request.Referer = string.Format(PublicString.BilibiliVideoUrl, (devDownInfo.Pinfo.Av));
                     }
                     HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                    // The first link's Content-Length sets the file size only when no size is
-                    // known yet; every later link must report the same length to be kept.
-                    if (tempUrl.IndexOf(url) == 0 && fileSize == 0) fileSize = response.ContentLength;
+                    // The first link that answers sets the file size when no size is known yet;
+                    // every later link must report the same length to be kept.
+                    if (fileSize == 0) fileSize = response.ContentLength;
                     // Links whose length differs from the first are dropped, so all ranges are cut
                     // from one file of one size.
                     if (response.ContentLength == fileSize) downUrls.Add(url);
@@ -376,8 +376,8 @@ namespace Dal
                 // ranges are inclusive. Example: part starting at 1000 with 1 MB chunks gives the
                 // first chunk 1000-1049575.
                 long ppmax = needDown - leftDown + pplength + process[0] - 1;
-                // The last chunk of a part is clipped to the part's inclusive end offset.
-                if (ppmax > process[1])
+                // The last chunk of a part runs to the part's inclusive end offset.
+                if (leftDown <= pplength)
                 {
                     ppmax = process[1];
                 }
@@ -434,7 +434,7 @@ namespace Dal
                 while (nowDown < needDown)
                 {
                     //扣除上次失败时累计的下载大小
-                    allDownloadSize -= nowDown;
+                    Interlocked.Add(ref allDownloadSize, -nowDown);
                     nowDown = 0;
                     //检测文件是否存完整了
                     FileInfo info = new FileInfo(path);
@@ -442,7 +442,7 @@ namespace Dal
                     // 1 bytes long; a file of that size is counted as done without a request.
                     if (info.Exists && info.Length == needDown + 1)
                     {
-                        allDownloadSize += info.Length;
+                        Interlocked.Add(ref allDownloadSize, info.Length);
                         OutT(path + "已存在");
                         return true;
                     }
@@ -451,7 +451,7 @@ namespace Dal
                     FileStream stream = new FileStream(path, FileMode.Create);
                     // Streams are tracked so FileClose can close them when a pause or error stops
                     // the download from another thread.
-                    streams.Add(stream);
+                    lock (streams) streams.Add(stream);
                     RestSharp.RestClient client = new RestSharp.RestClient(url[0])
                     {
                         ReadWriteTimeout = 15000,
@@ -500,11 +500,13 @@ namespace Dal
                             {
                                 Thread.Sleep(100);
                             }
-                            allDownloadSize += count; //当前下载大小
-                            nowDown += count; //当前已下载的大小
                             try
                             {
                                 stream.Write(bytes, 0, count);//写入文件
+                                // Only bytes that reached the file are counted.
+                                Interlocked.Add(ref allDownloadSize, count); //当前下载大小
+                                Interlocked.Add(ref linkDownSize, count);
+                                nowDown += count; //当前已下载的大小
                             }
                             catch { }
                             count = stm.Read(bytes, 0, size);
@@ -628,7 +630,7 @@ namespace Dal
         /// </summary>
         private void DisposeDown()
         {
-            while (!PublicVar.IsExit)
+            while (!PublicVar.IsExit && !isComplete)
             {
                 try
                 {

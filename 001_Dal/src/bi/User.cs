@@ -100,6 +100,8 @@ namespace Dal.bi
                 }
                 catch
                 {
+                    PublicConfig.BilibiliIsLogin = false;
+                    IsLogin = false;
                     biliUserInfo = new BiliUserInfo { UName = DefaultUName };
                     break;
                 }
