@@ -48,7 +48,7 @@ namespace Common
                 // read keeps the current list.
                 DownListInfo.infos = infos;
             }
-            catch (Exception ex)
+            catch
             {
             }
         }
@@ -99,7 +99,7 @@ namespace Common
                         SaveInfoToFile();
                     }
                 }
-                catch (Exception ex)
+                catch
                 {
                 }
             }
@@ -116,7 +116,7 @@ namespace Common
                 string json = JsonToDictionary.ObjectToJson(DownListInfo.infos);
                 File.WriteAllText(PublicConfig.DownInfoPath, json, Encoding.UTF8);
             }
-            catch (Exception ex)
+            catch
             {
             }
         }

@@ -22,53 +22,53 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddHistory(int av, string type, string value)
         {
-            var md = false;
-            var ok = false;
+            var isNew = false;
+            var hasValue = false;
             var remove = false;
-            var wz = false;
-            string HistroyTemp = null;
+            var tooMany = false;
+            string oldest = null;
             try
             {
                 // The key is built from a format string with type and av, so the same pair always
                 // maps to one entry and a repeat call updates it.
-                string th = string.Format(GetString(294), type, av);
-                md = !PublicVar.Histroy.ContainsKey(th);
+                string key = string.Format(GetString(294), type, av);
+                isNew = !PublicVar.Histroy.ContainsKey(key);
 
-                if (md)
+                if (isNew)
                 {
-                    PublicVar.Histroy.Add(th, value);
+                    PublicVar.Histroy.Add(key, value);
                 }
                 else
                 {
-                    PublicVar.Histroy[th] = value;
+                    PublicVar.Histroy[key] = value;
                 }
 
                 // Remove drops only the first match, so it loops until no copy of the key is left
                 // before the key is put back at the front.
                 do
                 {
-                    remove = PublicVar.HistroyList.Remove(th);
+                    remove = PublicVar.HistroyList.Remove(key);
                 }
                 while (remove);
 
-                PublicVar.HistroyList.Insert(0, th);
+                PublicVar.HistroyList.Insert(0, key);
 
                 // The list holds keys, so this removes an item equal to the value string, not to
                 // the key.
-                ok = PublicVar.HistroyList.Contains(value);
-                if (ok)
+                hasValue = PublicVar.HistroyList.Contains(value);
+                if (hasValue)
                 {
                     PublicVar.HistroyList.Remove(value);
                 }
 
                 // Only one entry is dropped per call, so the list stays at 100 only if it never
                 // holds more than 101 when this runs; the oldest entry is the last one.
-                wz = PublicVar.HistroyList.Count > 100;
-                if (wz)
+                tooMany = PublicVar.HistroyList.Count > 100;
+                if (tooMany)
                 {
-                    HistroyTemp = PublicVar.HistroyList[PublicVar.HistroyList.Count - 1];
-                    PublicVar.Histroy.Remove(HistroyTemp);
-                    PublicVar.HistroyList.Remove(HistroyTemp);
+                    oldest = PublicVar.HistroyList[PublicVar.HistroyList.Count - 1];
+                    PublicVar.Histroy.Remove(oldest);
+                    PublicVar.HistroyList.Remove(oldest);
                 }
 
                 // Any failure, including in saving, is swallowed, so memory and file may disagree
@@ -120,11 +120,11 @@ namespace Common
             try
             {
 
-                string json = (string)JsonToDictionary.ObjectToJson(PublicVar.Histroy);
+                string json = JsonToDictionary.ObjectToJson(PublicVar.Histroy);
 
                 File.WriteAllText(PublicConfig.HistoryPath, json, Encoding.UTF8);
 
-                json = (string)JsonToDictionary.ObjectToJson(PublicVar.HistroyList);
+                json = JsonToDictionary.ObjectToJson(PublicVar.HistroyList);
 
                 File.WriteAllText(PublicConfig.HistoryListPath, json, Encoding.UTF8);
 

@@ -39,13 +39,12 @@ namespace Common
         {
             // Falls back to the language stored in AppSettings when the current language or the
             // key is missing, and returns an empty string if that also fails.
-            bool unc = false;
+            bool noLanguage = false;
             string str = null;
-            bool xdg = false;
+            bool hasKey = false;
             try
             {
-                var live = needLoad;
-                if (live)
+                if (needLoad)
                 {
                     ReloadLanguage();
                 }
@@ -54,13 +53,13 @@ namespace Common
                 // when none is configured.
                 string fallback = ConfigurationManager.AppSettings[GetString(310)] ?? GetString(340);
 
-                unc = !languages.ContainsKey(PublicConfig.Language);
-                if (!unc)
+                noLanguage = !languages.ContainsKey(PublicConfig.Language);
+                if (!noLanguage)
                 {
-                    xdg = languages[PublicConfig.Language].ContainsKey(Key);
+                    hasKey = languages[PublicConfig.Language].ContainsKey(Key);
                 }
 
-                if (xdg)
+                if (hasKey)
                 {
                     str = languages[PublicConfig.Language][Key].Replace(GetString(354), GetString(366));
                 }
@@ -84,7 +83,7 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ReloadLanguage()
         {
-            string ejr = null;
+            string json = null;
             try
             {
 
@@ -107,9 +106,9 @@ namespace Common
                     return;
                 }
 
-                foreach (FileInfo va in DirInfo.GetFiles())
+                foreach (FileInfo file in DirInfo.GetFiles())
                 {
-                    if (va.Extension.ToLower() != GetString(374) || va.Name == GetString(386))
+                    if (file.Extension.ToLower() != GetString(374) || file.Name == GetString(386))
                     {
                         continue;
                     }
@@ -117,19 +116,19 @@ namespace Common
                     try
                     {
 
-                        string dd = va.Name.Replace(va.Extension, "").ToLower();
-                        string alq = File.ReadAllText(va.FullName, Encoding.UTF8);
+                        string name = file.Name.Replace(file.Extension, "").ToLower();
+                        string text = File.ReadAllText(file.FullName, Encoding.UTF8);
 
                         // For a built-in language, only keys that already exist are overwritten;
                         // extra keys in the file are ignored.
-                        if (languages.ContainsKey(dd))
+                        if (languages.ContainsKey(name))
                         {
-                            var dc = JsonToDictionary.JsonToObject<Dictionary<string, string>>(alq);
-                            foreach (string am in dc.Keys)
+                            var table = JsonToDictionary.JsonToObject<Dictionary<string, string>>(text);
+                            foreach (string key in table.Keys)
                             {
-                                if (languages[dd].ContainsKey(am))
+                                if (languages[name].ContainsKey(key))
                                 {
-                                    languages[dd][am] = dc[am];
+                                    languages[name][key] = table[key];
                                 }
                             }
                             continue;
@@ -138,7 +137,7 @@ namespace Common
 
                         // A file for an unknown language adds a new table under the file name in
                         // lower case; a bad file is skipped on its own.
-                        languages.Add(dd, JsonToDictionary.JsonToObject<Dictionary<string, string>>(alq));
+                        languages.Add(name, JsonToDictionary.JsonToObject<Dictionary<string, string>>(text));
                     }
                     catch
                     {
@@ -150,16 +149,16 @@ namespace Common
 
                 // Only the table whose key matches the fallback language name is written back to
                 // the folder, after the file contents have been merged into it.
-                foreach (var pu in languages.Keys)
+                foreach (var language in languages.Keys)
                 {
-                    if (pu != GetString(340))
+                    if (language != GetString(340))
                     {
                         continue;
                     }
 
-                    ejr = (string)JsonToDictionary.ObjectToJson(languages[pu]);
-                    ejr = ejr.Replace(GetString(408), GetString(416));
-                    File.WriteAllText(string.Concat(PublicConfig.LanguageDir, GetString(428), pu, GetString(374)), ejr, Encoding.UTF8);
+                    json = JsonToDictionary.ObjectToJson(languages[language]);
+                    json = json.Replace(GetString(408), GetString(416));
+                    File.WriteAllText(string.Concat(PublicConfig.LanguageDir, GetString(428), language, GetString(374)), json, Encoding.UTF8);
                 }
             }
             catch
@@ -197,15 +196,15 @@ namespace Common
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetMsg(int o)
+        public static string GetMsg(int id)
         {
-            return GetString(o);
+            return GetString(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static string GetString(int o)
+        internal static string GetString(int id)
         {
-            return (string)PublicStaticDefine.Lib.dLZ1jsAQY6(o);
+            return (string)PublicStaticDefine.Lib.dLZ1jsAQY6(id);
         }
     }
 }

@@ -2,7 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
@@ -74,20 +73,20 @@ namespace Common
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string Go(object url, object cookie)
+        private static string Go(string url, string cookie)
         {
             RestClient client;
             Uri uri;
             RestRequest request;
-            client = new RestClient((string) url);
+            client = new RestClient(url);
             client.UserAgent = PublicConfig.HTTP_UserAgent;
             client.ReadWriteTimeout = 15000;
             client.Timeout = 15000;
-            uri = new Uri((string) url);
+            uri = new Uri(url);
             request = new RestRequest(Method.GET);
             request.AddHeader("X-Requested-With", "XMLHttpRequest");
             request.AddHeader("Host", uri.Authority);
-            foreach (var items in ((string) cookie).Split(new[] {';'}))
+            foreach (var items in cookie.Split(new[] {';'}))
             {
                 try
                 {
@@ -106,15 +105,15 @@ namespace Common
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string POSTGo(object url, object postData, object cookie)
+        private static string POSTGo(string url, string postData, string cookie)
         {
             RestClient client;
             RestRequest request;
-            client = new RestClient((string) url);
+            client = new RestClient(url);
             request = new RestRequest(Method.POST);
             request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
             request.AddHeader("X-Requested-With", "XMLHttpRequest");
-            foreach (var items in ((string) cookie).Split(new[] {';'}))
+            foreach (var items in cookie.Split(new[] {';'}))
             {
                 try
                 {
@@ -135,11 +134,9 @@ namespace Common
         {
             try
             {
-                bool telltou = tou == string.Empty;
-                if (telltou)
+                if (tou == string.Empty)
                     tou = "\n";
-                bool tellwei = wei == string.Empty;
-                if (tellwei)
+                if (wei == string.Empty)
                     wei = "\r";
                 shuju = "\n" + shuju + "\r";
                 string str = shuju.Substring(shuju.IndexOf(tou), shuju.Length - shuju.IndexOf(tou));
@@ -151,8 +148,7 @@ namespace Common
                     else
                         str = str.Replace(tou, "").Replace(wei, "").Trim();
                 }
-                string stt = (str.Replace("\r", "")).Replace("\n", "");
-                return stt;
+                return str.Replace("\r", "").Replace("\n", "");
             }
             catch
             {
@@ -165,11 +161,9 @@ namespace Common
         {
             try
             {
-                bool telltou = tou == string.Empty;
-                if (telltou)
+                if (tou == string.Empty)
                     tou = "\n";
-                bool tellwei = wei == string.Empty;
-                if (tellwei)
+                if (wei == string.Empty)
                     wei = "\r";
                 shuju = "\n" + shuju + "\r";
                 string str = shuju.Substring(shuju.LastIndexOf(tou), shuju.Length - shuju.LastIndexOf(tou));
@@ -181,8 +175,7 @@ namespace Common
                     else
                         str = str.Replace(tou, "").Replace(wei, "").Trim();
                 }
-                string stt = str.Replace("\r", "").Replace("\n", "");
-                return stt;
+                return str.Replace("\r", "").Replace("\n", "");
             }
             catch
             {
@@ -196,8 +189,7 @@ namespace Common
         {
             DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
             TimeSpan toNow = time.Subtract(startTime);
-            var returnTime = (int) toNow.TotalSeconds;
-            return returnTime;
+            return (int) toNow.TotalSeconds;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -212,9 +204,9 @@ namespace Common
         {
             try
             {
-                FileVersionInfo BiliDriver = FileVersionInfo.GetVersionInfo(FilePath);
-                var FLVer = BiliDriver.FileMajorPart + "." + BiliDriver.FileMinorPart;
-                return Convert.ToInt32(FLVer.Replace(".", ""));
+                FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(FilePath);
+                var version = versionInfo.FileMajorPart + "." + versionInfo.FileMinorPart;
+                return Convert.ToInt32(version.Replace(".", ""));
             }
             catch
             {
@@ -246,13 +238,12 @@ namespace Common
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string MD5HashString(object value)
+        private static string MD5HashString(string value)
         {
-            byte[] bytes = Encoding.GetEncoding("GBK").GetBytes((string) value);
+            byte[] bytes = Encoding.GetEncoding("GBK").GetBytes(value);
             MD5 provider = new MD5CryptoServiceProvider();
             byte[] buffer2 = provider.ComputeHash(bytes);
-            string text = buffer2.Aggregate(string.Empty, (current, b) => current + b.ToString("x2"));
-            return text;
+            return buffer2.Aggregate(string.Empty, (current, b) => current + b.ToString("x2"));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -276,7 +267,7 @@ namespace Common
             {
                 try
                 {
-                    if ((processes[i].ProcessName.ToLower()).Contains(Name.ToLower()))
+                    if (processes[i].ProcessName.ToLower().Contains(Name.ToLower()))
                     {
                         processes[i].Kill();
                     }
@@ -290,7 +281,7 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetLog(int Av, double P, int Type, string Data)
         {
-            while (1 == 1 && PublicVar.IsExit == false)
+            while (!PublicVar.IsExit)
             {
                 try
                 {
@@ -320,7 +311,7 @@ namespace Common
                 {
                     var oReq = (HttpWebRequest) WebRequest.Create(url);
                     oReq.Method = "GET";
-                    (oReq.Headers as NameValueCollection).Set("Accept-Language", PublicConfig.Accept_Language);
+                    oReq.Headers.Set("Accept-Language", PublicConfig.Accept_Language);
                     oReq.UserAgent = PublicConfig.HTTP_UserAgent;
                     oReq.Referer = url;
                     oReq.CookieContainer = new CookieContainer();
@@ -334,10 +325,8 @@ namespace Common
                         {
                             using (var responseStream = mResponse.GetResponseStream())
                             {
-                                byte[] nbytes;
-                                int nReadSize;
-                                nbytes = new byte[10240];
-                                nReadSize = responseStream.Read(nbytes, 0, nbytes.Length);
+                                var nbytes = new byte[10240];
+                                var nReadSize = responseStream.Read(nbytes, 0, nbytes.Length);
                                 while (nReadSize > 0)
                                 {
                                     output.Write(nbytes, 0, nReadSize);
@@ -376,8 +365,7 @@ namespace Common
                 y[1] = (byte) int.Parse(z.Groups[1].Value, NumberStyles.HexNumber);
                 str = str.Replace(z.ToString(), Encoding.Unicode.GetString(y));
             }
-            var result = str.Replace("&#", string.Empty);
-            return result;
+            return str.Replace("&#", string.Empty);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -388,7 +376,7 @@ namespace Common
                 var oReq = (HttpWebRequest) WebRequest.Create(Url);
                 oReq.Referer = Url;
                 oReq.AllowAutoRedirect = false;
-                var mResponse = (WebResponse) oReq.GetResponse();
+                var mResponse = oReq.GetResponse();
                 try
                 {
                     return mResponse.Headers["Location"] ?? string.Empty;
@@ -396,7 +384,7 @@ namespace Common
                 finally
                 {
                     if (mResponse != null)
-                        ((IDisposable) mResponse).Dispose();
+                        mResponse.Dispose();
                 }
             }
             catch
@@ -409,9 +397,7 @@ namespace Common
         public static byte[] MakeMD5(byte[] original)
         {
             MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
-            var keyhash = hashmd5.ComputeHash(original);
-            hashmd5 = null;
-            return keyhash;
+            return hashmd5.ComputeHash(original);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -521,8 +507,7 @@ namespace Common
                 len = len/1024;
             }
 
-            var result = string.Format("{0:0.##} {1}", len, sizes[order]);
-            return result;
+            return string.Format("{0:0.##} {1}", len, sizes[order]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -535,9 +520,7 @@ namespace Common
             };
             Name =
                 array.Aggregate(Name, (current, c) => current.Replace(c, ""));
-            Name = HttpUtility.HtmlDecode(Name);
-            var Supper = Name;
-            return Supper;
+            return HttpUtility.HtmlDecode(Name);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -577,11 +560,11 @@ namespace Common
                         break;
                     HttpWebRequest oReq = (HttpWebRequest) WebRequest.Create(Url);
                     oReq.Referer = "upos-hz-mirrorks3.acgvideo.com";
-                    (oReq.Headers as NameValueCollection).Add("Accept-Language", PublicConfig.Accept_Language);
+                    oReq.Headers.Add("Accept-Language", PublicConfig.Accept_Language);
                     oReq.UserAgent = PublicConfig.HTTP_UserAgent;
                     oReq.Timeout = 5000;
                     oReq.ReadWriteTimeout = 5000;
-                    var mResponse = (WebResponse) oReq.GetResponse();
+                    var mResponse = oReq.GetResponse();
                     long fileSize = mResponse.ContentLength;
                     oReq.Abort();
                     mResponse.Close();
@@ -633,14 +616,12 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool FfmpegIsReady()
         {
-            string ffmpegMD5;
-            ffmpegMD5 = GetMD5HashFromFile(PublicConfig.FFMPEGFilePath, false).ToUpper();
+            string ffmpegMD5 = GetMD5HashFromFile(PublicConfig.FFMPEGFilePath, false).ToUpper();
             if (!File.Exists(PublicConfig.FFMPEGFilePath))
                 return false;
             if (ffmpegMD5 == string.Empty)
                 return true;
-            var same = ffmpegMD5 == PublicConfig.FFMPEGFileMD5.ToUpper();
-            return same;
+            return ffmpegMD5 == PublicConfig.FFMPEGFileMD5.ToUpper();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -732,24 +713,24 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetProvinces(string name)
         {
-            string GetString = "";
+            string provinces = "";
             if (name.Contains("内蒙古"))
             {
-                GetString = PinYinConverter.Get("neimenggu");
+                provinces = PinYinConverter.Get("neimenggu");
             }
             else if (name.Contains("新疆"))
             {
-                GetString = PinYinConverter.Get("xinjiang");
+                provinces = PinYinConverter.Get("xinjiang");
             }
             else if (name.Contains("西藏"))
             {
-                GetString = PinYinConverter.Get("xizang");
+                provinces = PinYinConverter.Get("xizang");
             }
             else if (name.Contains("宁夏"))
             {
-                GetString = PinYinConverter.Get("ningxia");
+                provinces = PinYinConverter.Get("ningxia");
             }
-            return GetString;
+            return provinces;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -887,8 +868,7 @@ namespace Common
                     }
                     return bmp;
                 }
-                var map = new Bitmap(ms);
-                return map;
+                return new Bitmap(ms);
             }
             catch
             {
@@ -940,7 +920,7 @@ namespace Common
             long totalSize;
             if (str_HardDiskName.Length > 1)
                 str_HardDiskName = str_HardDiskName.Substring(0, 1);
-            totalSize = 0x7fffffff;
+            totalSize = int.MaxValue;
             str_HardDiskName = str_HardDiskName.ToUpper() + @":\";
             var drives = DriveInfo.GetDrives();
             foreach (var drive in drives)
@@ -959,7 +939,7 @@ namespace Common
             long freeSpace;
             if (str_HardDiskName.Length > 1)
                 str_HardDiskName = str_HardDiskName.Substring(0, 1);
-            freeSpace = 0x7fffffff;
+            freeSpace = int.MaxValue;
             str_HardDiskName = str_HardDiskName.ToUpper() + @":\";
             var drives = DriveInfo.GetDrives();
             foreach (var drive in drives)
@@ -978,8 +958,7 @@ namespace Common
             try
             {
                 var fi = new FileInfo(filePath);
-                var flag = !fi.Directory.Exists;
-                if (flag)
+                if (!fi.Directory.Exists)
                 {
                     fi.Directory.Create();
                 }

@@ -33,10 +33,10 @@ namespace Common.ffmpeg
             return (string)PublicStaticDefine.Lib.dLZ1jsAQY6(id);
         }
 
-        private string GetArgs(List<string> o)
+        private string GetArgs(List<string> args)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            foreach (string text in o)
+            foreach (string text in args)
             {
                 stringBuilder.Append(GetString(91158) + text + GetString(91174));
             }
@@ -45,7 +45,7 @@ namespace Common.ffmpeg
 
         public void Start()
         {
-            System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(this.Run));
+            System.Threading.Thread thread = new System.Threading.Thread(this.Run);
             // A background thread does not keep the process alive after the application closes.
             thread.IsBackground = true;
             thread.Start();
@@ -64,9 +64,9 @@ namespace Common.ffmpeg
                 proc.StartInfo.RedirectStandardError = true;
                 proc.StartInfo.Arguments = string.Format(GetString(91630), fromFilePath, toFilePath);
                 proc.Start();
-                var _cath = new System.Threading.Thread(new System.Threading.ThreadStart(this.ReadOutput));
-                _cath.IsBackground = true;
-                _cath.Start();
+                var reader = new System.Threading.Thread(this.ReadOutput);
+                reader.IsBackground = true;
+                reader.Start();
                 proc.WaitForExit();
                 int exitCode = proc.ExitCode;
                 proc.Close();
@@ -80,7 +80,7 @@ namespace Common.ffmpeg
                 // loop, but isExit stays false and the source file is kept.
                 this.isError = true;
                 this.isComplete = true;
-                errStr = ex.Message.ToString();
+                errStr = ex.Message;
             }
         }
 
@@ -104,9 +104,9 @@ namespace Common.ffmpeg
                     {
                         // Group 2 of this match holds the elapsed time, which is turned into
                         // milliseconds the same way as the total.
-                        long num = Convert_mms_to_datetimeInt(matches[0].Groups[2].Value);
-                        progress = ((float)num / (float)totalMilliseconds) * 100f;
-                        progressStr = string.Format(GetString(91396), num, totalMilliseconds, progress.ToString(GetString(91424)));
+                        long elapsed = Convert_mms_to_datetimeInt(matches[0].Groups[2].Value);
+                        progress = ((float)elapsed / totalMilliseconds) * 100f;
+                        progressStr = string.Format(GetString(91396), elapsed, totalMilliseconds, progress.ToString(GetString(91424)));
                         if (matches[0].ToString().Contains(GetString(91434)))
                         {
                             EXIT();
@@ -120,9 +120,9 @@ namespace Common.ffmpeg
             }
         }
 
-        private long Convert_mms_to_datetimeInt(string sr)
+        private long Convert_mms_to_datetimeInt(string time)
         {
-            DateTime dateTime = Convert.ToDateTime(GetString(91468) + sr);
+            DateTime dateTime = Convert.ToDateTime(GetString(91468) + time);
             // The parsed time is shifted by eight hours before ConvertDateTimeInt turns it into a
             // number.
             return NewC.ConvertDateTimeInt(dateTime.AddHours(8.0));

@@ -102,9 +102,8 @@ namespace Common.ffmpeg
                 start.FileName = exeFilePath;
 
                 // 写入参数
-                string arg0 = string.Format("-i \"{0}\" -y \"{1}\"", inputFilePath, outputFilePath);
                 // -y lets FFmpeg overwrite the output path without prompting.
-                start.Arguments = arg0;
+                start.Arguments = string.Format("-i \"{0}\" -y \"{1}\"", inputFilePath, outputFilePath);
 
 
                 // 3-3-8.拿到参数，执行 ffmpeg.exe 把raw视频转换为mp4格式的视频,[设置不显示ffmpeg的cmd窗口]
@@ -138,7 +137,7 @@ namespace Common.ffmpeg
                     File.Move(inputFilePath, outputFilePath);
                 }
                 this.isComplete = this.isError = true;
-                this.errStr = ex.Message.ToString();
+                this.errStr = ex.Message;
             }
         }
 
@@ -153,9 +152,7 @@ namespace Common.ffmpeg
                     // keeps the loop running until isComplete is set.
                     string s = process.StandardError.ReadLine();
                     s = s.ToLower();
-                    MatchCollection match;
-
-                    match = Regex.Matches(s, "(duration: ((\\d*):(\\d*):(\\d*).(\\d*)))");
+                    MatchCollection match = Regex.Matches(s, "(duration: ((\\d*):(\\d*):(\\d*).(\\d*)))");
                     if (match.Count > 0)
                     {
                         totalsec = strToTime(match[0].Groups[2].Value);
@@ -168,7 +165,7 @@ namespace Common.ffmpeg
                         currentsec = strToTime(match[0].Groups[2].Value);
                         // If no duration line has been seen, totalsec is still 0, and the float
                         // division yields infinity or NaN instead of throwing.
-                        progress = (float)currentsec / (float)totalsec * 100;
+                        progress = (float)currentsec / totalsec * 100;
 
                         progressStr = string.Format("totalsec={1} currentsec={0} progress={2}", currentsec, totalsec, progress.ToString("0.#"));
 

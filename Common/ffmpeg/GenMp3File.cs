@@ -28,13 +28,13 @@ namespace Common.ffmpeg
         }
 
         public void Start() { 
-            Thread t=new Thread(tFunc);
+            Thread t=new Thread(Run);
             // Background threads do not keep the application alive if it exits mid-conversion.
             t.IsBackground = true;
             t.Start();
         }
 
-        void tFunc()
+        void Run()
         {
 
             NewC.CheckDownloadDir(this.saveFilePath);
@@ -49,18 +49,16 @@ namespace Common.ffmpeg
                 p.Start();
 
 
-                Thread t2 = new Thread(renderTimeFunc);
-                t2.IsBackground = true;
-                t2.Start();
+                Thread reader = new Thread(renderTimeFunc);
+                reader.IsBackground = true;
+                reader.Start();
 
                 p.WaitForExit();
                 // GetMp3FileSecsByOffsecs probes the output file with a process of its own.
                 p.Close();
 
                 long currentTimeSecs;
-                bool ntemp = GetSecsByTimeStr(out currentTimeSecs);
-
-                if (ntemp)
+                if (GetSecsByTimeStr(out currentTimeSecs))
                 {
                     // Progress is forced to 100 because the last time= line seldom reaches the
                     // full duration.
@@ -79,21 +77,20 @@ namespace Common.ffmpeg
             {
                 this.isError = true;
                 this.isComplete = true;
-                this.errStr = ex.Message.ToString();
+                this.errStr = ex.Message;
             }
         }
 
         void renderTimeFunc()
         {
-            // Runs until tFunc sets isComplete. The loop then stops, since the caller polls
+            // Runs until Run sets isComplete. The loop then stops, since the caller polls
             // isComplete, progress and progressStr.
-            while (isComplete != true)
+            while (!isComplete)
             {
                 try
                 {
-                    string strline = (string)p.StandardError.ReadLine();
-                    MatchCollection mc;
-                    mc = Regex.Matches(strline.ToLower(), "duration.*?((\\d*):(\\d*):(\\d*))");
+                    string strline = p.StandardError.ReadLine();
+                    MatchCollection mc = Regex.Matches(strline.ToLower(), "duration.*?((\\d*):(\\d*):(\\d*))");
 
                     if (mc.Count > 0)
                     {
@@ -107,11 +104,11 @@ namespace Common.ffmpeg
                         CurrentTime = GetSecsByTimeStr(mc[0].Groups[1].Captures[0].Value);
                         // Float division means a tempTimeSecs of 0, before any duration line is
                         // seen, gives Infinity or NaN instead of throwing.
-                        progress = (float)CurrentTime / (float)tempTimeSecs * 100;
+                        progress = (float)CurrentTime / tempTimeSecs * 100;
                         this.progressStr = String.Format(NewC.strTr(91396), CurrentTime, tempTimeSecs, progress.ToString("0.00"));
                     }
                 }
-                catch (Exception ex)
+                catch
                 {
                 }
                 Thread.Sleep(10);
@@ -132,7 +129,7 @@ namespace Common.ffmpeg
                 {
                     // The output counts as failed only when it is under 70% of the source length.
                     // For example, a 200 s source with a 130 s output gives 65%, so the job fails.
-                    if (((float)CurrentTime / (float)tempTimeSecs) * 100 < 70)
+                    if (((float)CurrentTime / tempTimeSecs) * 100 < 70)
                     {
                         return false;
                     }
@@ -154,11 +151,10 @@ namespace Common.ffmpeg
                 p.StartInfo.RedirectStandardError = true;
                 p.Start();
                 p.WaitForExit();
-                string strline = (string)p.StandardError.ReadToEnd();
+                string strline = p.StandardError.ReadToEnd();
                 p.Close();
 
-                MatchCollection mc;
-                mc = Regex.Matches(strline.ToLower(), "duration.*?((\\d*):(\\d*):(\\d*))");
+                MatchCollection mc = Regex.Matches(strline.ToLower(), "duration.*?((\\d*):(\\d*):(\\d*))");
                 if (mc.Count > 0)
                 {
                     return GetSecsByTimeStr(mc[0].Groups[1].Captures[0].Value);
@@ -167,12 +163,12 @@ namespace Common.ffmpeg
             catch { return 0; }
             return 0;
         }
-        Int64 GetSecsByTimeStr(string o)
+        Int64 GetSecsByTimeStr(string time)
         {
             // A date is prefixed so that Convert.ToDateTime can parse a string holding only a
             // time; that date's own seconds are taken off again, leaving the time in seconds.
-            o = "2015-01-01 " + o;
-            DateTime interval = Convert.ToDateTime(o);
+            time = "2015-01-01 " + time;
+            DateTime interval = Convert.ToDateTime(time);
             return NewC.ConvertDateTimeInt(interval.AddHours(8)) - NewC.ConvertDateTimeInt(interval.Date.AddHours(8));
         }
     }

@@ -85,7 +85,7 @@ namespace Common.ffmpeg
 
             foreach (var file in _files)
             {
-                _length += (new FileInfo(file)).Length;
+                _length += new FileInfo(file).Length;
             }
             // Convert total bytes to KB so the figure matches FFmpeg's size= unit. For example, 3
             // files of 1,048,576 bytes each give 3072.
@@ -94,12 +94,12 @@ namespace Common.ffmpeg
         /// <summary>
         /// 从List文件转换字符串
         /// </summary>
-        /// <param name="o"></param>
+        /// <param name="files"></param>
         /// <returns></returns>
-        private string convertFiles(List<string> o)
+        private string convertFiles(List<string> files)
         {
             var sText = new StringBuilder();
-            foreach (var s in o)
+            foreach (var s in files)
             {
                 // This writes a concat-list entry in which a quote is closed, escaped and
                 // reopened. For example, a'b becomes file 'a'\''b'.
@@ -127,15 +127,15 @@ namespace Common.ffmpeg
             // Callers poll the public fields for state.
             if (_videoAndAudio)
             {
-                Thread dd = new Thread(startVideoAudio);
-                dd.IsBackground = true;
-                dd.Start();
+                Thread thread = new Thread(startVideoAudio);
+                thread.IsBackground = true;
+                thread.Start();
             }
             else
             {
-                Thread dd = new Thread(startFFMPEG);
-                dd.IsBackground = true;
-                dd.Start();
+                Thread thread = new Thread(startFFMPEG);
+                thread.IsBackground = true;
+                thread.Start();
             }
         }
         /// <summary>
@@ -162,9 +162,9 @@ namespace Common.ffmpeg
                     process.StartInfo.CreateNoWindow = true;
                     process.StartInfo.RedirectStandardError = true;
                     process.Start();
-                    Thread dd = new Thread(checkComplete);
-                    dd.IsBackground = true;
-                    dd.Start();
+                    Thread thread = new Thread(checkComplete);
+                    thread.IsBackground = true;
+                    thread.Start();
                     process.WaitForExit();
                     process.Close();
                     // An empty output file causes a rerun of the whole command, up to 5 extra
@@ -180,7 +180,7 @@ namespace Common.ffmpeg
                 {
 
                     this.isComplete = this.isError = true;
-                    this.errStr = ex.Message.ToString();
+                    this.errStr = ex.Message;
                 }
                 break;
             }
@@ -200,9 +200,9 @@ namespace Common.ffmpeg
                 process.StartInfo.CreateNoWindow = true;
                 process.StartInfo.RedirectStandardError = true;
                 process.Start();
-                Thread dd = new Thread(checkComplete);
-                dd.IsBackground = true;
-                dd.Start();
+                Thread thread = new Thread(checkComplete);
+                thread.IsBackground = true;
+                thread.Start();
                 process.WaitForExit();
                 process.Close();
                 readOutput();
@@ -210,7 +210,7 @@ namespace Common.ffmpeg
             catch (Exception ex)
             {
                 this.isComplete = this.isError = true;
-                errStr = ex.Message.ToString();
+                errStr = ex.Message;
             }
         }
         /// <summary>
@@ -278,31 +278,31 @@ namespace Common.ffmpeg
                     // FFmpeg's periodic stats line reports size= in kB, and _length is also in kB,
                     // so the ratio gives percent. For example, size=5120 against _length=10240
                     // gives 50%.
-                    MatchCollection dura = Regex.Matches(outString.ToLower(), "size=\\s*(\\d+).*time=\\s*(\\d+:\\d+:\\d+\\.\\d+)");
-                    if (dura.Count == 0)
+                    MatchCollection matches = Regex.Matches(outString.ToLower(), "size=\\s*(\\d+).*time=\\s*(\\d+:\\d+:\\d+\\.\\d+)");
+                    if (matches.Count == 0)
                     {
                         // A "qavg:" line appears in FFmpeg's closing summary, so seeing it is
                         // taken as the end of the job.
-                        dura = Regex.Matches(outString.ToLower(), "qavg:");
-                        if (dura.Count > 0)
+                        matches = Regex.Matches(outString.ToLower(), "qavg:");
+                        if (matches.Count > 0)
                         {
                             readOutput();
                         }
                     }
-                    if (dura.Count > 0)
+                    if (matches.Count > 0)
                     {
-                        long lg = Convert.ToInt64(dura[0].Groups[1].Value);
+                        long size = Convert.ToInt64(matches[0].Groups[1].Value);
                         // If _length is 0 this yields infinity, which the cap below limits to 100.
-                        progress = (float)lg / _length * 100;
+                        progress = (float)size / _length * 100;
                         if (progress > 100)
                         {
                             progress = 100;
                         }
-                        progressStr = string.Format("当前进度字节:{0}/{1} 大小:{2}MB", lg, _length, progress.ToString("0.00"));
+                        progressStr = string.Format("当前进度字节:{0}/{1} 大小:{2}MB", size, _length, progress.ToString("0.00"));
                         Debug.WriteLine(progressStr);
                         // A match that also contains "frame=" is treated as the point where the
                         // merge is finished.
-                        if (dura[0].ToString().Contains("frame="))
+                        if (matches[0].ToString().Contains("frame="))
                         {
                             readOutput();
                         }
