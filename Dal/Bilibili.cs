@@ -42,7 +42,7 @@ namespace Dal
         public static BiliVideo GetVideoInfo(int Av, int Page = 1)
         {
             Boolean NeedBan = true;
-            BiliVideo s = new BiliVideo();
+            BiliVideo Video = new BiliVideo();
             String Query = (string)FormatString(LookupText(0), Av, ToUnixTimestamp(GetNow()), Page);
             String Url = (string)FormatString(LookupText(192), Query, ToLowerText(ComputeMd5(ConcatStrings(Query, LookupText(276)), false)), Common.PublicConfig.HttpProt);
 
@@ -94,7 +94,7 @@ namespace Dal
 
             try
             {
-                s = Data.ParseData(JsonResult, Av, NeedBan);
+                Video = Data.ParseData(JsonResult, Av, NeedBan);
             }
             catch
             {
@@ -117,7 +117,7 @@ namespace Dal
                         JsonResult = (string)HttpGet(FormatText(LookupText(414), Common.PublicConfig.HttpProt, Av), GetCookie(), false);
                     }
 
-                    s = Data.ParseData(JsonResult, Av, NeedBan);
+                    Video = Data.ParseData(JsonResult, Av, NeedBan);
                 }
                 else
                 {
@@ -125,7 +125,7 @@ namespace Dal
                 }
             }
 
-            return s;
+            return Video;
         }
 
         private static MatchCollection ParseDurls(object Html, int Quality, out string[] BackupUrls)
@@ -140,24 +140,24 @@ namespace Dal
             Html = ReplaceText(Html, LookupText(646), LookupText(660));
             Html = ReplaceText(Html, LookupText(674), LookupText(688));
 
-            MatchCollection s = (MatchCollection)RegexMatches(Html, LookupText(702), RegexOptions.IgnoreCase);
+            MatchCollection Matches = (MatchCollection)RegexMatches(Html, LookupText(702), RegexOptions.IgnoreCase);
 
-            if (GetMatchCount(s) == 0 && StringContains(ExtractSubstring(Html, LookupText(748), LookupText(784), false, 0), LookupText(822)))
+            if (GetMatchCount(Matches) == 0 && StringContains(ExtractSubstring(Html, LookupText(748), LookupText(784), false, 0), LookupText(822)))
             {
-                s = (MatchCollection)RegexMatches(Html, LookupText(828), RegexOptions.IgnoreCase);
+                Matches = (MatchCollection)RegexMatches(Html, LookupText(828), RegexOptions.IgnoreCase);
             }
 
-            if (GetMatchCount(s) == 0)
+            if (GetMatchCount(Matches) == 0)
             {
                 MatchCollection Qualities = (MatchCollection)RegexMatches(Html, LookupText(1000), RegexOptions.IgnoreCase);
-                IEnumerator K = (IEnumerator)GetMatchEnumerator(Qualities);
+                IEnumerator Enumerator = (IEnumerator)GetMatchEnumerator(Qualities);
                 try
                 {
-                    while (MoveNext2(K))
+                    while (MoveNext(Enumerator))
                     {
-                        Match Item = (Match)GetCurrent(K);
+                        Match Item = (Match)GetCurrent(Enumerator);
 
-                        s = (MatchCollection)RegexMatches(Item.ToString(), LookupText(1050));
+                        Matches = (MatchCollection)RegexMatches(Item.ToString(), LookupText(1050));
 
                         if (StringContains(Item.ToString(), FormatWith(LookupText(1062), Quality)))
                         {
@@ -167,18 +167,18 @@ namespace Dal
                 }
                 finally
                 {
-                    IDisposable Disposable = K as IDisposable;
+                    IDisposable Disposable = Enumerator as IDisposable;
                     if (Disposable != null) DisposeObject(Disposable);
                 }
             }
 
-            if (GetMatchCount(s) == 0)
+            if (GetMatchCount(Matches) == 0)
             {
-                string h = (string)GetLastString(Html, LookupText(1090), LookupText(1108), true, 0);
-                s = (MatchCollection)RegexMatches(h, LookupText(1000), RegexOptions.IgnoreCase);
+                string LastPart = (string)GetLastString(Html, LookupText(1090), LookupText(1108), true, 0);
+                Matches = (MatchCollection)RegexMatches(LastPart, LookupText(1000), RegexOptions.IgnoreCase);
             }
 
-            if (GetMatchCount(s) > 0 && StringContains(Html, LookupText(1090)))
+            if (GetMatchCount(Matches) > 0 && StringContains(Html, LookupText(1090)))
             {
                 MatchCollection Backup = (MatchCollection)RegexMatches(Html, LookupText(1128), RegexOptions.IgnoreCase);
 
@@ -199,7 +199,7 @@ namespace Dal
                 catch { throw new Exception((string)LookupText(1238)); }
             }
 
-            return s;
+            return Matches;
         }
 
         public static BiliDownInfo GetDownInfo(int Av, Object Cid, bool IsMp4 = true, int Qu = -1, string Provinces = "", bool needBigVip = false)
@@ -214,9 +214,9 @@ namespace Dal
             MatchCollection Matches = (MatchCollection)RegexMatches("", LookupText(1274));
             string[] BackupUrls = null;
 
-            BiliDownInfo a = new BiliDownInfo();
-            SetDownInfoCid(a, CidValue);
-            a.Durls = new List<DownInfoDurl>();
+            BiliDownInfo DownInfo = new BiliDownInfo();
+            SetDownInfoCid(DownInfo, CidValue);
+            DownInfo.Durls = new List<DownInfoDurl>();
 
             String Url;
             String Response = "";
@@ -239,15 +239,15 @@ namespace Dal
 
                 for (int i = 0; i < Cids.Length; i++)
                 {
-                    BiliDownInfo bi = GetDownInfo(Av, (object)Cids[i], IsMp4, Qu, Provinces, needBigVip);
+                    BiliDownInfo Part = GetDownInfo(Av, Cids[i], IsMp4, Qu, Provinces, needBigVip);
 
-                    foreach (DownInfoDurl Durl in bi.Durls)
+                    foreach (DownInfoDurl Durl in Part.Durls)
                     {
-                        a.Durls.Add(Durl);
+                        DownInfo.Durls.Add(Durl);
                     }
                 }
 
-                return a;
+                return DownInfo;
             }
 
             if (Stage == 0)
@@ -349,7 +349,7 @@ namespace Dal
                 if (GetMatchCount(Matches) > 0)
                 {
                     StoreParseType(CidValue, LookupText(1334));
-                    SetIsMobile(a, true);
+                    SetIsMobile(DownInfo, true);
                 }
             }
 
@@ -362,14 +362,14 @@ namespace Dal
                 if (GetMatchCount(Matches) > 0) StoreParseType(CidValue, LookupText(1350));
             }
 
-            Set1080P(a, StringContains(Response, LookupText(1522)) || StringContains(Response, LookupText(1542)) || StringContains(Response, LookupText(1590)) || StringContains(Response, LookupText(1662)) || StringContains(Response, LookupText(1712)));
+            Set1080P(DownInfo, StringContains(Response, LookupText(1522)) || StringContains(Response, LookupText(1542)) || StringContains(Response, LookupText(1590)) || StringContains(Response, LookupText(1662)) || StringContains(Response, LookupText(1712)));
 
-            IEnumerator K = (IEnumerator)GetMatchEnumerator(Matches);
+            IEnumerator Enumerator = (IEnumerator)GetMatchEnumerator(Matches);
             try
             {
-                while (MoveNext2(K))
+                while (MoveNext(Enumerator))
                 {
-                    Match Item = (Match)GetCurrent(K);
+                    Match Item = (Match)GetCurrent(Enumerator);
 
                     MatchCollection UrlMatches = (MatchCollection)RegexMatches(Item.ToString(), LookupText(1742));
                     if (GetMatchCount(UrlMatches) == 0)
@@ -406,7 +406,7 @@ namespace Dal
                     SetDurlSize(Durl, GetGroupCount(GetGroups(Item)) > 1 ? ToInt64Text(GetCaptureValue(GetGroupAt(GetGroups(Item), 3))) : GetFileLength(Urls[0]));
                     SetDurlVideoAndAudio(Durl, BackupUrls != null);
                     SetDurlUrls(Durl, Urls);
-                    a.Durls.Add(Durl);
+                    DownInfo.Durls.Add(Durl);
 
                     if (BackupUrls != null)
                     {
@@ -416,17 +416,17 @@ namespace Dal
                         SetDurlSize(BackupDurl, GetFileLength(BackupUrls[0]));
                         SetDurlVideoAndAudio(BackupDurl, true);
                         SetDurlUrls(BackupDurl, BackupUrls);
-                        a.Durls.Add(BackupDurl);
+                        DownInfo.Durls.Add(BackupDurl);
                     }
                 }
             }
             finally
             {
-                IDisposable Disposable = K as IDisposable;
+                IDisposable Disposable = Enumerator as IDisposable;
                 if (Disposable != null) DisposeObject(Disposable);
             }
 
-            return a;
+            return DownInfo;
         }
 
         private static void WriteParseType(int Av, Object msg)
@@ -448,7 +448,7 @@ namespace Dal
 
         public static BiliDownInfo GetDownInfo(BiliPInfo Pinfo, bool is1080P = false)
         {
-            BiliDownInfo c = new BiliDownInfo();
+            BiliDownInfo DownInfo = new BiliDownInfo();
 
             if (GetPinfoQu(Pinfo) == 112 && !is1080P)
             {
@@ -457,31 +457,31 @@ namespace Dal
 
             if (GetPinfoCids(Pinfo) != null && ((Array)GetPinfoCids(Pinfo)).Length != 0)
             {
-                c = GetDownInfo(GetPinfoAv(Pinfo), GetPinfoCids(Pinfo), GetPinfoIsMp4(Pinfo), GetPinfoQu(Pinfo), (string)GetPinfoProvinces(Pinfo), is1080P);
+                DownInfo = GetDownInfo(GetPinfoAv(Pinfo), GetPinfoCids(Pinfo), GetPinfoIsMp4(Pinfo), GetPinfoQu(Pinfo), (string)GetPinfoProvinces(Pinfo), is1080P);
             }
             else if (GetPinfoCid(Pinfo) > 0)
             {
-                c = GetDownInfo(GetPinfoAv(Pinfo), (object)GetPinfoCid(Pinfo), GetPinfoIsMp4(Pinfo), GetPinfoQu(Pinfo), (string)GetPinfoProvinces(Pinfo), is1080P);
+                DownInfo = GetDownInfo(GetPinfoAv(Pinfo), GetPinfoCid(Pinfo), GetPinfoIsMp4(Pinfo), GetPinfoQu(Pinfo), (string)GetPinfoProvinces(Pinfo), is1080P);
             }
 
-            if (c.Durls != null && GetDurlCount(c.Durls) != 0)
+            if (DownInfo.Durls != null && GetDurlCount(DownInfo.Durls) != 0)
             {
-                return c;
+                return DownInfo;
             }
 
             if (GetPinfoAnimeCid(Pinfo) > 0)
             {
-                return GetDownInfo(GetPinfoAv(Pinfo), (object)GetPinfoAnimeCid(Pinfo), GetPinfoIsMp4(Pinfo), GetPinfoQu(Pinfo), (string)GetPinfoProvinces(Pinfo), is1080P);
+                return GetDownInfo(GetPinfoAv(Pinfo), GetPinfoAnimeCid(Pinfo), GetPinfoIsMp4(Pinfo), GetPinfoQu(Pinfo), (string)GetPinfoProvinces(Pinfo), is1080P);
             }
 
             SetPinfoAnimeCid(Pinfo, ResolveAnimeCid(GetPinfoAv(Pinfo)));
 
             if (GetPinfoAnimeCid(Pinfo) > 0)
             {
-                c = GetDownInfo(GetPinfoAv(Pinfo), (object)GetPinfoAnimeCid(Pinfo), GetPinfoIsMp4(Pinfo), GetPinfoQu(Pinfo), (string)GetPinfoProvinces(Pinfo), is1080P);
+                DownInfo = GetDownInfo(GetPinfoAv(Pinfo), GetPinfoAnimeCid(Pinfo), GetPinfoIsMp4(Pinfo), GetPinfoQu(Pinfo), (string)GetPinfoProvinces(Pinfo), is1080P);
             }
 
-            return c;
+            return DownInfo;
         }
 
         /// <summary>
@@ -542,14 +542,14 @@ namespace Dal
         public static Dictionary<string, Dictionary<string, string>> GetFolderVideo(Dictionary<string, Dictionary<string, string>> FidArry, string InputCode, bool filter = false)
         {
             if (Convert.ToInt32(InputCode) >= FidArry.Count) return null;
-            String Fid22 = FidArry[InputCode][(string)LookupText(2054)];
+            String SelectedFid = FidArry[InputCode][(string)LookupText(2054)];
             int MediaCount = Convert.ToInt32(FidArry[InputCode][(string)LookupText(2076)]) / 30;
             if (Convert.ToInt32(FidArry[InputCode][(string)LookupText(2076)]) % 30 > 0) MediaCount++;
             int Count = 1;
             Dictionary<string, Dictionary<string, string>> FidVideoList = new Dictionary<string, Dictionary<string, string>>();
             while (MediaCount > 0)
             {
-                string FidVideoUrl = string.Format((string)LookupText(2120), new object[] { Common.PublicConfig.HttpProt, FidArry[(string)LookupText(2002)][(string)LookupText(2014)], Fid22, MediaCount });
+                string FidVideoUrl = string.Format((string)LookupText(2120), new object[] { Common.PublicConfig.HttpProt, FidArry[(string)LookupText(2002)][(string)LookupText(2014)], SelectedFid, MediaCount });
                 string Json = Common.NewC.GET_HTTP(FidVideoUrl, Common.PublicConfig.BilibiliCookie, false);
                 Dictionary<string, object> fidlist = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(Json);
                 if (fidlist[(string)LookupText(2024)].ToString() == (string)LookupText(2036))
@@ -608,26 +608,26 @@ namespace Dal
             Dictionary<string, object> Up = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(Json);
             if (Up[(string)LookupText(2660)].ToString() == (string)LookupText(2676))
             {
-                Dictionary<string, object> Upa = Up[(string)LookupText(2042)] as Dictionary<string, object>;
-                Length = Convert.ToInt32(Upa[(string)LookupText(2688)]);
+                Dictionary<string, object> UpData = Up[(string)LookupText(2042)] as Dictionary<string, object>;
+                Length = Convert.ToInt32(UpData[(string)LookupText(2688)]);
             }
             int Count = 1;
             Dictionary<string, Dictionary<string, string>> VideoList = new Dictionary<string, Dictionary<string, string>>();
             while (Length > 0)
             {//发送请求
-                string ListUrla = string.Format((string)LookupText(2702), Common.PublicConfig.HttpProt, Mid, Length);
-                string Jsona = Common.NewC.GET_HTTP(ListUrla, Common.PublicConfig.BilibiliCookie, false);
-                Dictionary<string, object> UpVideo = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(Jsona);
+                string PageUrl = string.Format((string)LookupText(2702), Common.PublicConfig.HttpProt, Mid, Length);
+                string PageJson = Common.NewC.GET_HTTP(PageUrl, Common.PublicConfig.BilibiliCookie, false);
+                Dictionary<string, object> UpVideo = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(PageJson);
                 if (UpVideo[(string)LookupText(2660)].ToString() == (string)LookupText(2676))
                 {
                     Dictionary<string, object> UpList = UpVideo[(string)LookupText(2042)] as Dictionary<string, object>;
                     ArrayList UpVideoList = UpList[(string)LookupText(2926)] as ArrayList;
 
-                    foreach (Dictionary<string, object> Upb in UpVideoList)
+                    foreach (Dictionary<string, object> UpItem in UpVideoList)
                     {
-                        string Aid = Upb[(string)LookupText(2362)].ToString();
-                        string Title = Upb[(string)LookupText(2388)].ToString();
-                        string pic = Upb[(string)LookupText(2940)].ToString();
+                        string Aid = UpItem[(string)LookupText(2362)].ToString();
+                        string Title = UpItem[(string)LookupText(2388)].ToString();
+                        string pic = UpItem[(string)LookupText(2940)].ToString();
                         Dictionary<string, string> Upper = new Dictionary<string, string>
                         {
                             { (string)LookupText(2362), Aid },
@@ -660,35 +660,35 @@ namespace Dal
                 return -1;
             }
 
-            MatchCollection t = (MatchCollection)RegexMatches(Html, LookupText(3042));
+            MatchCollection Matches = (MatchCollection)RegexMatches(Html, LookupText(3042));
 
-            if (GetMatchCount(t) == 0)
+            if (GetMatchCount(Matches) == 0)
             {
-                t = (MatchCollection)RegexMatches(Html, LookupText(3070));
+                Matches = (MatchCollection)RegexMatches(Html, LookupText(3070));
                 typeCode = CheckResult.CheckType.FanJu;
             }
 
-            if (GetMatchCount(t) == 0)
+            if (GetMatchCount(Matches) == 0)
             {
-                t = (MatchCollection)RegexMatches(Html, LookupText(3118));
+                Matches = (MatchCollection)RegexMatches(Html, LookupText(3118));
             }
 
-            if (GetMatchCount(t) == 0)
+            if (GetMatchCount(Matches) == 0)
             {
-                t = (MatchCollection)RegexMatches(Html, LookupText(3148));
+                Matches = (MatchCollection)RegexMatches(Html, LookupText(3148));
             }
 
-            if (GetMatchCount(t) == 0)
+            if (GetMatchCount(Matches) == 0)
             {
-                t = (MatchCollection)RegexMatches(Html, LookupText(3178));
+                Matches = (MatchCollection)RegexMatches(Html, LookupText(3178));
             }
 
-            if (GetMatchCount(t) == 0)
+            if (GetMatchCount(Matches) == 0)
             {
                 return -2;
             }
 
-            return ToInt32Text(GetCaptureValue(GetGroupAt(GetGroups(GetMatchAt(t, 0)), 1)));
+            return ToInt32Text(GetCaptureValue(GetGroupAt(GetGroups(GetMatchAt(Matches, 0)), 1)));
         }
 
         private static Dictionary<string, object> GetMediaInfo(int AnimeID, CheckResult.CheckType Anime)
@@ -754,13 +754,13 @@ namespace Dal
 
             SetSpId(siteData, SpID);
             SetMeId(siteData, MeID);
-            SetSpTitle(siteData, ((object)Common.NewC.GetDicValue(Json, (string)LookupText(2388))).ToString());
-            SetSpCover(siteData, ((object)Common.NewC.GetDicValue(Json, (string)LookupText(3544))).ToString());
-            SetSpDescription(siteData, ReplaceText(ReplaceText(ReplaceText(((object)Common.NewC.GetDicValue(Json, (string)LookupText(3558))).ToString(), GetNewLine(), ""), LookupText(3578), ""), LookupText(3584), ""));
+            SetSpTitle(siteData, Common.NewC.GetDicValue(Json, (string)LookupText(2388)).ToString());
+            SetSpCover(siteData, Common.NewC.GetDicValue(Json, (string)LookupText(3544)).ToString());
+            SetSpDescription(siteData, ReplaceText(ReplaceText(ReplaceText(Common.NewC.GetDicValue(Json, (string)LookupText(3558)).ToString(), GetNewLine(), ""), LookupText(3578), ""), LookupText(3584), ""));
             SetSpIsFinish(siteData, Json.ContainsKey((string)LookupText(3590)) ? ToInt(Json[(string)LookupText(3590)]) : 0);
             SetSpIsStared(siteData, Json.ContainsKey((string)LookupText(3612)) ? ToInt(Json[(string)LookupText(3612)]) : 0);
-            SetSpWeekday(siteData, StringEquals(((object)Common.NewC.GetDicValue(Json, (string)LookupText(3636))).ToString(), "") ? 0 : ToInt((object)Common.NewC.GetDicValue(Json, (string)LookupText(3636))));
-            SetSpCreateTime(siteData, ((object)Common.NewC.GetDicValue(Json, (string)LookupText(3654))).ToString());
+            SetSpWeekday(siteData, StringEquals(Common.NewC.GetDicValue(Json, (string)LookupText(3636)).ToString(), "") ? 0 : ToInt(Common.NewC.GetDicValue(Json, (string)LookupText(3636))));
+            SetSpCreateTime(siteData, Common.NewC.GetDicValue(Json, (string)LookupText(3654)).ToString());
             SetSpSeason(siteData, !Json.ContainsKey((string)LookupText(3674))
                 ? null
                 : (Json[(string)LookupText(3674)] != null && AreTypesEqual(Json[(string)LookupText(3674)].GetType(), GetTypeFromHandle(typeof(ArrayList).TypeHandle)))
@@ -769,7 +769,7 @@ namespace Dal
 
             if (StringEquals(GetSpTitle(siteData), ""))
             {
-                SetSpTitle(siteData, ((object)Common.NewC.GetDicValue(Json, (string)LookupText(3692))).ToString());
+                SetSpTitle(siteData, Common.NewC.GetDicValue(Json, (string)LookupText(3692)).ToString());
             }
 
             SetSpProvinces(siteData, GetProvincesText(GetSpTitle(siteData)));
@@ -806,46 +806,46 @@ namespace Dal
 
             Dictionary<string, object> EpisodeList = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(Json);
 
-            IEnumerator K = (IEnumerator)GetArrayListEnumerator(GetSpEpisodes(siteData));
+            IEnumerator Enumerator = (IEnumerator)GetArrayListEnumerator(GetSpEpisodes(siteData));
 
             try
             {
-                while (MoveNext2(K))
+                while (MoveNext(Enumerator))
                 {
-                    Dictionary<string, object> Playyoo = GetCurrent(K) as Dictionary<string, object>;
+                    Dictionary<string, object> Episode = GetCurrent(Enumerator) as Dictionary<string, object>;
 
-                    if (!Playyoo.ContainsKey((string)LookupText(4016)) && Playyoo.ContainsKey((string)LookupText(2362)))
+                    if (!Episode.ContainsKey((string)LookupText(4016)) && Episode.ContainsKey((string)LookupText(2362)))
                     {
-                        Playyoo.Add((string)LookupText(4016), Playyoo[(string)LookupText(2362)]);
+                        Episode.Add((string)LookupText(4016), Episode[(string)LookupText(2362)]);
                     }
 
-                    if (!Playyoo.ContainsKey((string)LookupText(4030)) && Playyoo.ContainsKey((string)LookupText(4054)))
+                    if (!Episode.ContainsKey((string)LookupText(4030)) && Episode.ContainsKey((string)LookupText(4054)))
                     {
-                        Playyoo.Add((string)LookupText(4030), Playyoo[(string)LookupText(4054)]);
+                        Episode.Add((string)LookupText(4030), Episode[(string)LookupText(4054)]);
                     }
 
-                    Playyoo[(string)LookupText(4068)] = FormatText(LookupText(4094), Playyoo[(string)LookupText(2388)], Playyoo[(string)LookupText(4112)]);
+                    Episode[(string)LookupText(4068)] = FormatText(LookupText(4094), Episode[(string)LookupText(2388)], Episode[(string)LookupText(4112)]);
 
-                    if (Playyoo.ContainsKey((string)LookupText(4136)) && ToInt64(Playyoo[(string)LookupText(4136)]) > 0L)
+                    if (Episode.ContainsKey((string)LookupText(4136)) && ToInt64(Episode[(string)LookupText(4136)]) > 0L)
                     {
                         continue;
                     }
 
-                    int CID = FindEpisodeCid(EpisodeList, Playyoo[(string)LookupText(4030)].ToString());
+                    int CID = FindEpisodeCid(EpisodeList, Episode[(string)LookupText(4030)].ToString());
 
-                    if (Playyoo.ContainsKey((string)LookupText(4136)))
+                    if (Episode.ContainsKey((string)LookupText(4136)))
                     {
-                        Playyoo[(string)LookupText(4136)] = (object)CID;
+                        Episode[(string)LookupText(4136)] = CID;
                     }
                     else
                     {
-                        Playyoo.Add((string)LookupText(4136), (object)CID);
+                        Episode.Add((string)LookupText(4136), CID);
                     }
                 }
             }
             finally
             {
-                IDisposable Disposable = K as IDisposable;
+                IDisposable Disposable = Enumerator as IDisposable;
                 if (Disposable != null) DisposeObject(Disposable);
             }
 
@@ -862,8 +862,7 @@ namespace Dal
             try
             {
                 String phpCode = (string)HttpGet(FormatText(LookupText(4146), Common.PublicConfig.HttpProt, movieId), "", false);
-                int rand = ToInt32Text(ExtractSubstring(phpCode, LookupText(4222), LookupText(4236), false, 0));
-                return rand;
+                return ToInt32Text(ExtractSubstring(phpCode, LookupText(4222), LookupText(4236), false, 0));
             }
             catch
             {
@@ -897,18 +896,18 @@ namespace Dal
                 Parameter.Add((string)LookupText(4482), Qu.ToString());
             }
 
-            var y = Parameter.OrderBy(k => k.Key);
+            var Sorted = Parameter.OrderBy(k => k.Key);
 
-            StringBuilder h = new StringBuilder();
+            StringBuilder Query = new StringBuilder();
 
-            foreach (var k in y)
+            foreach (var k in Sorted)
             {
-                AppendText(h, ConcatFour(k.Key, LookupText(4500), k.Value, LookupText(1232)));
+                AppendText(Query, ConcatFour(k.Key, LookupText(4500), k.Value, LookupText(1232)));
             }
 
-            string Sign = (string)ToLowerText(ComputeMd5Hash(GetUtf8Bytes(GetUtf8Encoding(), ConcatStrings(Substring2(h.ToString(), 0, GetBuilderLength(h) - 1), AppSecret))));
+            string Sign = (string)ToLowerText(ComputeMd5Hash(GetUtf8Bytes(GetUtf8Encoding(), ConcatStrings(Substring(Query.ToString(), 0, GetBuilderLength(Query) - 1), AppSecret))));
 
-            return (string)ConcatStringArray(new string[] { Common.PublicConfig.HttpProt, (string)LookupText(4506), (string)Substring2(h.ToString(), 0, GetBuilderLength(h) - 1), (string)LookupText(4584), Sign });
+            return (string)ConcatStringArray(new string[] { Common.PublicConfig.HttpProt, (string)LookupText(4506), (string)Substring(Query.ToString(), 0, GetBuilderLength(Query) - 1), (string)LookupText(4584), Sign });
         }
 
         private static string GetInterfaceUrl(int Av, int CID, int Quality, bool IsMp4 = true)
@@ -957,18 +956,18 @@ namespace Dal
                 Parameter.Add((string)LookupText(4482), Qu.ToString());
             }
 
-            var y = Parameter.OrderBy(k => k.Key);
+            var Sorted = Parameter.OrderBy(k => k.Key);
 
-            StringBuilder h = new StringBuilder();
+            StringBuilder Query = new StringBuilder();
 
-            foreach (var k in y)
+            foreach (var k in Sorted)
             {
-                AppendText(h, ConcatFour(k.Key, LookupText(4500), k.Value, LookupText(1232)));
+                AppendText(Query, ConcatFour(k.Key, LookupText(4500), k.Value, LookupText(1232)));
             }
 
-            string Sign = (string)ToLowerText(ComputeMd5Hash(GetUtf8Bytes(GetUtf8Encoding(), ConcatStrings(Substring2(h.ToString(), 0, GetBuilderLength(h) - 1), AppSecret))));
+            string Sign = (string)ToLowerText(ComputeMd5Hash(GetUtf8Bytes(GetUtf8Encoding(), ConcatStrings(Substring(Query.ToString(), 0, GetBuilderLength(Query) - 1), AppSecret))));
 
-            return (string)ConcatStringArray(new string[] { Common.PublicConfig.HttpProt, (string)LookupText(5048), (string)Substring2(h.ToString(), 0, GetBuilderLength(h) - 1), (string)LookupText(4584), Sign });
+            return (string)ConcatStringArray(new string[] { Common.PublicConfig.HttpProt, (string)LookupText(5048), (string)Substring(Query.ToString(), 0, GetBuilderLength(Query) - 1), (string)LookupText(4584), Sign });
         }
 
         public static string GetDownUrl_Mobile(int Av, int CID, int Qu, bool IsMp4 = true)
@@ -1009,21 +1008,21 @@ namespace Dal
                 Parameter.Add((string)LookupText(4482), Qu.ToString());
             }
 
-            var y = Parameter.OrderBy(k => k.Key);
+            var Sorted = Parameter.OrderBy(k => k.Key);
 
-            StringBuilder h = new StringBuilder();
+            StringBuilder Query = new StringBuilder();
 
-            foreach (var k in y)
+            foreach (var k in Sorted)
             {
-                AppendText(h, ConcatFour(k.Key, LookupText(4500), k.Value, LookupText(1232)));
+                AppendText(Query, ConcatFour(k.Key, LookupText(4500), k.Value, LookupText(1232)));
             }
 
-            string Sign = (string)ToLowerText(ComputeMd5(ConcatStrings(Substring2(h.ToString(), 0, GetBuilderLength(h) - 1), AppSecret), false));
+            string Sign = (string)ToLowerText(ComputeMd5(ConcatStrings(Substring(Query.ToString(), 0, GetBuilderLength(Query) - 1), AppSecret), false));
 
-            return (string)ConcatStringArray(new string[] { Common.PublicConfig.HttpProt, (string)LookupText(5514), (string)Substring2(h.ToString(), 0, GetBuilderLength(h) - 1), (string)LookupText(4584), Sign });
+            return (string)ConcatStringArray(new string[] { Common.PublicConfig.HttpProt, (string)LookupText(5514), (string)Substring(Query.ToString(), 0, GetBuilderLength(Query) - 1), (string)LookupText(4584), Sign });
         }
 
-        private static string ToHashText(object Bytes) => ((IEnumerable<byte>)ComputeHash2(CreateMd5(), Bytes)).Aggregate(string.Empty, (Text, Value) => string.Concat(Text, Value.ToString("x2")));
+        private static string ToHashText(object Bytes) => ((IEnumerable<byte>)ComputeHash(CreateMd5(), Bytes)).Aggregate(string.Empty, (Text, Value) => string.Concat(Text, Value.ToString("x2")));
 
         public static int GetAnimeCIDForAv(int Av)
         {
@@ -1036,17 +1035,17 @@ namespace Dal
 
                 String HotUrl = (string)FormatText(LookupText(414), Common.PublicConfig.HttpProt, Av);
 
-                String A = (string)HttpGet(HotUrl, GetCookie(), false);
+                String Html = (string)HttpGet(HotUrl, GetCookie(), false);
 
-                A = (string)ReplaceText(A, LookupText(5746), "");
+                Html = (string)ReplaceText(Html, LookupText(5746), "");
 
-                String CIN = (string)ExtractSubstring(A, LookupText(5752), LookupText(5778), false, 0);
+                String CidText = (string)ExtractSubstring(Html, LookupText(5752), LookupText(5778), false, 0);
 
                 int CID = 0;
 
-                if (!IsNullOrEmptyText(CIN))
+                if (!IsNullOrEmptyText(CidText))
                 {
-                    CID = ToInt32Text(CIN);
+                    CID = ToInt32Text(CidText);
                 }
                 else
                 {
@@ -1055,32 +1054,32 @@ namespace Dal
 
                 String Url = (string)FormatString(LookupText(5786), Common.PublicConfig.HttpProt, CID, ToUnixTimestamp(GetNow()));
 
-                String s = (string)HttpGet(Url, GetCookie(), false);
+                String Text = (string)HttpGet(Url, GetCookie(), false);
 
-                s = (string)ExtractSubstring(s, LookupText(5984), LookupText(6024), false, 0);
+                Text = (string)ExtractSubstring(Text, LookupText(5984), LookupText(6024), false, 0);
 
-                Dictionary<string, object> Json = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(s);
+                Dictionary<string, object> Json = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(Text);
                 Dictionary<string, object> Result = Json[(string)LookupText(3392)] as Dictionary<string, object>;
-                ArrayList S = Result[(string)LookupText(3872)] as ArrayList;
+                ArrayList Episodes = Result[(string)LookupText(3872)] as ArrayList;
 
-                IEnumerator K = (IEnumerator)GetArrayListEnumerator(S);
+                IEnumerator Enumerator = (IEnumerator)GetArrayListEnumerator(Episodes);
 
                 try
                 {
-                    while (MoveNext2(K))
+                    while (MoveNext(Enumerator))
                     {
-                        Dictionary<string, object> J = (Dictionary<string, object>)GetCurrent(K);
+                        Dictionary<string, object> Item = (Dictionary<string, object>)GetCurrent(Enumerator);
 
-                        if (StringEquals(J[(string)LookupText(4016)].ToString(), Av.ToString()))
+                        if (StringEquals(Item[(string)LookupText(4016)].ToString(), Av.ToString()))
                         {
-                            return ToInt(J[(string)LookupText(4030)]);
+                            return ToInt(Item[(string)LookupText(4030)]);
                         }
                     }
                 }
                 finally
                 {
-                    IDisposable i = K as IDisposable;
-                    if (i != null) DisposeObject(i);
+                    IDisposable Disposable = Enumerator as IDisposable;
+                    if (Disposable != null) DisposeObject(Disposable);
                 }
             }
             catch
@@ -1101,13 +1100,13 @@ namespace Dal
                     String Json = (string)HttpGet(FormatText(LookupText(3892), Common.PublicConfig.HttpProt, AnimeID), GetCookie(), false);
                     Dictionary<string, object> Dic = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(Json);
 
-                    IEnumerator K = (IEnumerator)GetArrayListEnumerator((ArrayList)Dic[(string)LookupText(3392)]);
+                    IEnumerator Enumerator = (IEnumerator)GetArrayListEnumerator((ArrayList)Dic[(string)LookupText(3392)]);
 
                     try
                     {
-                        while (MoveNext2(K))
+                        while (MoveNext(Enumerator))
                         {
-                            Dictionary<string, object> Episode = (Dictionary<string, object>)GetCurrent(K);
+                            Dictionary<string, object> Episode = (Dictionary<string, object>)GetCurrent(Enumerator);
 
                             if (StringEquals(Episode[(string)LookupText(4030)].ToString(), EpisodeID.ToString()))
                             {
@@ -1117,7 +1116,7 @@ namespace Dal
                     }
                     finally
                     {
-                        IDisposable i = K as IDisposable;
+                        IDisposable i = Enumerator as IDisposable;
                         if (i != null) DisposeObject(i);
                     }
 
@@ -1261,7 +1260,7 @@ namespace Dal
             return string.Format((string)format, arg0);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool MoveNext2(object enumerator) => ((IEnumerator)enumerator).MoveNext();
+        internal static bool MoveNext(object enumerator) => ((IEnumerator)enumerator).MoveNext();
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DisposeObject(object disposable) => ((IDisposable)disposable).Dispose();
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1460,7 +1459,7 @@ namespace Dal
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetBuilderLength(object builder) => ((StringBuilder)builder).Length;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object Substring2(object text, int startIndex, int length) => ((string)text).Substring(startIndex, length);
+        internal static object Substring(object text, int startIndex, int length) => ((string)text).Substring(startIndex, length);
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetUtf8Bytes(object encoding, object text) => ((Encoding)encoding).GetBytes((string)text);
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1484,7 +1483,7 @@ namespace Dal
             return MD5.Create();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ComputeHash2(object algorithm, object bytes) => ((HashAlgorithm)algorithm).ComputeHash((byte[])bytes);
+        internal static object ComputeHash(object algorithm, object bytes) => ((HashAlgorithm)algorithm).ComputeHash((byte[])bytes);
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SleepMs(int milliseconds)
         {

@@ -24,7 +24,7 @@ namespace Dal
             SetAv(VideoInfo, Av);
             // The extra page is fetched for every call, even when ApiData is true, because
             // GraphVersion comes only from that page. A nonempty GraphVersion later stops the part
-            // list from being built at lines 68 and 160.
+            // list from being built in either branch below.
             string PageCode = (string)HttpGet(ConcatObjects(LookupText(6250), Av), GetBilibiliCookie(), false);
             SetGraphVersion(VideoInfo, ExtractText(PageCode, LookupText(6354), LookupText(822), false, 0));
 
@@ -36,23 +36,23 @@ namespace Dal
                 // Checked after deserializing but before any field is read, so login and
                 // missing-video replies return early with a marker title and an empty part list in
                 // place of partial data.
-                if (Contains2(HtmlCode, LookupText(6130)))
+                if (ContainsText(HtmlCode, LookupText(6130)))
                 {
                     // The title tells an anonymous session (empty cookie) apart from a logged-in
                     // one that still lacks access.
                     SetTitle(VideoInfo, AreEqual(GetBilibiliCookie(), "") ? LookupText(6444) : LookupText(6390));
                     return VideoInfo;
                 }
-                if (Contains2(HtmlCode, LookupText(6112)) || Contains2(HtmlCode, LookupText(6498)))
+                if (ContainsText(HtmlCode, LookupText(6112)) || ContainsText(HtmlCode, LookupText(6498)))
                 {
                     SetTitle(VideoInfo, LookupText(6516));
                     return VideoInfo;
                 }
 
                 SetTitle(VideoInfo, HtmlDecode(GetViewTitle(BiliVideoViewInfo)));
-                // FormatFileName runs before the HTML decode at line 53, so entities decoded there
-                // can still put characters back into the title that FormatFileName would have
-                // altered.
+                // FormatFileName runs before the HTML decode in the try below, so entities decoded
+                // there can still put characters back into the title that FormatFileName would
+                // have altered.
                 SetTitle(VideoInfo, FormatFileName(GetTitle(VideoInfo)));
                 SetTitle(VideoInfo, RegexReplace(GetTitle(VideoInfo), LookupText(6546), ""));
                 try
@@ -72,7 +72,7 @@ namespace Dal
                 SetSubSort(VideoInfo, GetTypeName(BiliVideoViewInfo));
                 SetSort(VideoInfo, GetSortName(GetSubSort(VideoInfo)));
 
-                // When GraphVersion is nonempty DownLoadData stays the empty list set at line 34,
+                // When GraphVersion is nonempty DownLoadData stays the empty list set above,
                 // and no parts are returned.
                 if (AreEqual(GetGraphVersion(VideoInfo), ""))
                     VideoInfo.DownLoadData = BuildPartsFromView(BiliVideoViewInfo, VideoInfo);
@@ -82,7 +82,7 @@ namespace Dal
             bool NeedLogin = false;
             foreach (string Key in Common.PublicConfig.NeedLoginKeys)
             {
-                if (Contains2(HtmlCode, Key))
+                if (ContainsText(HtmlCode, Key))
                 {
                     NeedLogin = true;
                     break;
@@ -105,7 +105,7 @@ namespace Dal
             // The title is cut at the first of two possible separators, which strips a trailing
             // suffix; if neither occurs, GetString's behaviour with a missing end marker decides
             // the result.
-            if (Contains2(GetTitle(VideoInfo), LookupText(7808)))
+            if (ContainsText(GetTitle(VideoInfo), LookupText(7808)))
                 SetTitle(VideoInfo, ExtractText(GetTitle(VideoInfo), "", LookupText(7808), false, 0));
             else
                 SetTitle(VideoInfo, ExtractText(GetTitle(VideoInfo), "", LookupText(7814), false, 0));
@@ -134,8 +134,8 @@ namespace Dal
             {
             }
             // An uploader name containing this marker is cleared, and the empty name is then
-            // replaced by the default text at line 125.
-            if (Contains2(GetUp(VideoInfo), LookupText(8176)))
+            // replaced by the default text below.
+            if (ContainsText(GetUp(VideoInfo), LookupText(8176)))
                 SetUp(VideoInfo, "");
             if (AreEqual(GetUp(VideoInfo), string.Empty))
                 SetUp(VideoInfo, LookupText(8200));
@@ -227,59 +227,59 @@ namespace Dal
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static List<BiliPInfo> BuildPartsFromView(object View, BiliVideo s)
+        private static List<BiliPInfo> BuildPartsFromView(object View, BiliVideo VideoInfo)
         {
-            var ReTurnData = new List<BiliPInfo>();
+            var Parts = new List<BiliPInfo>();
             foreach (var Video in ((BiliVideoView)View).List)
             {
-                var nvp = Video.Value;
-                ReTurnData.Add(new BiliPInfo
+                var Item = Video.Value;
+                Parts.Add(new BiliPInfo
                 {
-                    Av = s.Av,
-                    Cid = Convert.ToInt32(nvp.CID),
-                    PName = string.Format((string)LookupText(4094), nvp.Page, nvp.Part),
-                    Name = s.Title,
-                    Provinces = Common.NewC.GetProvinces(s.Title),
-                    P = nvp.Page
+                    Av = VideoInfo.Av,
+                    Cid = Convert.ToInt32(Item.CID),
+                    PName = string.Format((string)LookupText(4094), Item.Page, Item.Part),
+                    Name = VideoInfo.Title,
+                    Provinces = Common.NewC.GetProvinces(VideoInfo.Title),
+                    P = Item.Page
                 });
             }
-            return ReTurnData;
+            return Parts;
         }
 
 
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static List<BiliPInfo> BuildPartsFromHtml(object Html, BiliVideo s)
+        private static List<BiliPInfo> BuildPartsFromHtml(object Html, BiliVideo VideoInfo)
         {
-            var ReTurnData = new List<BiliPInfo>();
+            var Parts = new List<BiliPInfo>();
             // The closing text from LookupText(8384) is appended to whatever is extracted, so an
-            // extraction that finds nothing leaves exactly that text; line 231 tests for this to
-            // tell "no initial state in the page" apart from a real JSON body.
+            // extraction that finds nothing leaves exactly that text; the check below tests for
+            // this to tell "no initial state in the page" apart from a real JSON body.
             var BilibiliHtmlInitialState = string.Concat(Common.NewC.GetString(((string)Html), (string)LookupText(8320), (string)LookupText(8374), false, 0), (string)LookupText(8384));
             BiliHtmlInitialState __INITIAL_STATE__ = null;
             if (BilibiliHtmlInitialState != (string)LookupText(8384)) __INITIAL_STATE__ = Common.JsonToDictionary.JsonToObject<BiliHtmlInitialState>(BilibiliHtmlInitialState);
 
             MatchCollection mc;
-            // When line 231 skipped deserialization, __INITIAL_STATE__ is still null here, and the
-            // parts come from the page's regex and CID fallbacks below.
+            // When that check skipped deserialization, __INITIAL_STATE__ is still null here, and
+            // the parts come from the page's regex and CID fallbacks below.
             if (__INITIAL_STATE__ != null && __INITIAL_STATE__.VideoData != null)
             {
                 // The parsed state is the preferred source: each page item gives its own CID, page
                 // number and part title, and no request is made for them.
                 foreach (BiliHtmlInitialState.BiliHtmlInitialState_VideoData_PagesItem Pitem in __INITIAL_STATE__.VideoData.Pages)
                 {
-                    ReTurnData.Add(new BiliPInfo
+                    Parts.Add(new BiliPInfo
                     {
-                        Av = s.Av,
+                        Av = VideoInfo.Av,
                         Cid = Convert.ToInt32(Pitem.CID),
                         PName = Pitem.Page + (string)LookupText(8390) + Pitem.Part.ToString(),
-                        Name = s.Title,
-                        Provinces = Common.NewC.GetProvinces(s.Title),
+                        Name = VideoInfo.Title,
+                        Provinces = Common.NewC.GetProvinces(VideoInfo.Title),
                         P = Pitem.Page
                     });
                 }
-                return ReTurnData;
+                return Parts;
             }
 
             if (__INITIAL_STATE__ != null)
@@ -287,29 +287,29 @@ namespace Dal
                 // Fallback when the initial state has no VideoData: the same JSON text is read
                 // again as a loose dictionary and the list under the LookupText(8396) key is walked
                 // item by item.
-                var Data = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(BilibiliHtmlInitialState);
+                var State = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(BilibiliHtmlInitialState);
                 // The "as" cast yields null when the value is not an ArrayList, and the foreach
                 // below then throws; a missing key throws KeyNotFoundException from the indexer.
-                var SourceSoureList = Data[(string)LookupText(8396)] as ArrayList;
+                var SourceList = State[(string)LookupText(8396)] as ArrayList;
 
-                foreach (Dictionary<string, object> SourceSoureItem in SourceSoureList)
+                foreach (Dictionary<string, object> SourceItem in SourceList)
                 {
-                    ReTurnData.Add(new BiliPInfo
+                    Parts.Add(new BiliPInfo
                     {
-                        Av = s.Av,
-                        Cid = System.Convert.ToInt32(SourceSoureItem[(string)LookupText(4136)]),
-                        PName = string.Concat(SourceSoureItem[(string)LookupText(8412)],
-                         LookupText(8390), SourceSoureItem[(string)LookupText(4068)]),
-                        Name = s.Title,
-                        Provinces = Common.NewC.GetProvinces(s.Title),
-                        P = (double)Convert.ToInt32(SourceSoureItem[(string)LookupText(8412)])
-                    }); ;
+                        Av = VideoInfo.Av,
+                        Cid = System.Convert.ToInt32(SourceItem[(string)LookupText(4136)]),
+                        PName = string.Concat(SourceItem[(string)LookupText(8412)],
+                         LookupText(8390), SourceItem[(string)LookupText(4068)]),
+                        Name = VideoInfo.Title,
+                        Provinces = Common.NewC.GetProvinces(VideoInfo.Title),
+                        P = Convert.ToInt32(SourceItem[(string)LookupText(8412)])
+                    });
                 }
                 // Parts found in the dictionary list are the answer; the page's regexes are
                 // read only when it holds none.
-                if (ReTurnData.Count > 0)
+                if (Parts.Count > 0)
                 {
-                    return ReTurnData;
+                    return Parts;
                 }
             }
             mc = Regex.Matches((string)Html, (string)LookupText(8424));
@@ -317,17 +317,17 @@ namespace Dal
             {
                 for (int i = 0; i < mc.Count; i++)
                 {
-                    ReTurnData.Add(new BiliPInfo
+                    Parts.Add(new BiliPInfo
                     {
-                        Av = s.Av,
+                        Av = VideoInfo.Av,
                         Cid = System.Convert.ToInt32(mc[i].Groups[2].Value),
                         PName = HttpUtility.HtmlDecode(mc[i].Groups[1].Value),
-                        Name = s.Title,
-                        Provinces = Common.NewC.GetProvinces(s.Title),
+                        Name = VideoInfo.Title,
+                        Provinces = Common.NewC.GetProvinces(VideoInfo.Title),
                         P = Convert.ToDouble(i + 1)
-                    }); ;
+                    });
                 }
-                return ReTurnData;
+                return Parts;
             }
             // Reached only when the previous regex found nothing. Group 3 holds the CID and group
             // 2 the part title, which is converted by ToGB2312 before being placed into the
@@ -337,36 +337,36 @@ namespace Dal
             {
                 for (int i = 0; i < mc.Count; i++)
                 {
-                    ReTurnData.Add(new BiliPInfo
+                    Parts.Add(new BiliPInfo
                     {
-                        Av = s.Av,
+                        Av = VideoInfo.Av,
                         Cid = System.Convert.ToInt32(mc[i].Groups[3].Value),
                         PName = HttpUtility.HtmlDecode(string.Format((string)LookupText(4094), i + 1, Common.NewC.ToGB2312(mc[i].Groups[2].Value))),
-                        Name = s.Title,
-                        Provinces = Common.NewC.GetProvinces(s.Title),
+                        Name = VideoInfo.Title,
+                        Provinces = Common.NewC.GetProvinces(VideoInfo.Title),
                         P = Convert.ToDouble(i + 1)
-                    }); ;
+                    });
                 }
-                return ReTurnData;
+                return Parts;
             }
             mc = Regex.Matches((string)Html, (string)LookupText(8660));
             // With no multi-part markers in the page, the video is treated as one part: the CID is
             // looked up from the HTML itself and P is fixed at 1.
             if (mc.Count == 0)
             {
-                int CID = GetCid(Html, s.Av, out var P);
-                ReTurnData.Add(new BiliPInfo { Av = s.Av, Cid = CID, PName = P, Name = s.Title, Provinces = Common.NewC.GetProvinces(s.Title), P = 1 });
-                return ReTurnData;
+                int CID = GetCid(Html, VideoInfo.Av, out var PartName);
+                Parts.Add(new BiliPInfo { Av = VideoInfo.Av, Cid = CID, PName = PartName, Name = VideoInfo.Title, Provinces = Common.NewC.GetProvinces(VideoInfo.Title), P = 1 });
+                return Parts;
             }
             for (int i = 0; i < mc.Count; i++)
             {
                 // Each match yields its own source built from LookupText(8736) and group 1, so
                 // GetCid may make one or more HTTP requests per part; an empty PartName from it
                 // falls back to the title text in group 2.
-                int CID = GetCid(string.Concat((string)LookupText(8736), mc[i].Groups[1].Value.ToString()), s.Av, out var P);
-                ReTurnData.Add(new BiliPInfo { Av = s.Av, Cid = CID, PName = P == "" ? Common.NewC.ToGB2312(mc[i].Groups[2].Value.ToString()) : P, Name = s.Title, Provinces = Common.NewC.GetProvinces(s.Title), P = Convert.ToInt32(i + 1) });
+                int CID = GetCid(string.Concat((string)LookupText(8736), mc[i].Groups[1].Value), VideoInfo.Av, out var PartName);
+                Parts.Add(new BiliPInfo { Av = VideoInfo.Av, Cid = CID, PName = PartName == "" ? Common.NewC.ToGB2312(mc[i].Groups[2].Value) : PartName, Name = VideoInfo.Title, Provinces = Common.NewC.GetProvinces(VideoInfo.Title), P = i + 1 });
             }
-            return ReTurnData;
+            return Parts;
 
         }
 
@@ -378,21 +378,21 @@ namespace Dal
         {
             // Returns 0 when every strategy fails, because all exceptions are swallowed; callers
             // must treat 0 as "CID unknown" and not as a valid id.
-            int v = 0;
+            int Cid = 0;
             PartName = "";
             try
             {
                 try
                 {
                     // First a direct parse from the source text; ExtractText or Convert.ToInt32
-                    // throwing on a missing or non-numeric value only leaves v at 0 and moves on
+                    // throwing on a missing or non-numeric value only leaves Cid at 0 and moves on
                     // to the next strategy.
-                    v = ToInt(ExtractText(Source, LookupText(8786), "", false, 0));
+                    Cid = ToInt(ExtractText(Source, LookupText(8786), "", false, 0));
                 }
                 catch { }
-                if (v > 0)
+                if (Cid > 0)
                 {
-                    return v;
+                    return Cid;
                 }
                 // When the source starts with LookupText(8800) it is treated as an address and
                 // replaced by the fetched page, so the three marker searches below run on page
@@ -404,37 +404,37 @@ namespace Dal
                 // The source is lowercased before searching, so the marker texts LookupText(8812),
                 // (8824) and (8840) must be given in lower case or they never match. The markers
                 // are tried in order and the first nonzero result wins.
-                int.TryParse((string)ExtractText(ToLowerText(Source), LookupText(8812), LookupText(1232), false, 0), out v);
-                if (v == 0)
-                    int.TryParse((string)ExtractText(ToLowerText(Source), LookupText(8824), LookupText(822), false, 0), out v);
-                if (v == 0)
-                    int.TryParse((string)ExtractText(ToLowerText(Source), LookupText(8840), LookupText(4236), false, 0), out v);
+                int.TryParse((string)ExtractText(ToLowerText(Source), LookupText(8812), LookupText(1232), false, 0), out Cid);
+                if (Cid == 0)
+                    int.TryParse((string)ExtractText(ToLowerText(Source), LookupText(8824), LookupText(822), false, 0), out Cid);
+                if (Cid == 0)
+                    int.TryParse((string)ExtractText(ToLowerText(Source), LookupText(8840), LookupText(4236), false, 0), out Cid);
                 // Last resort: follow the redirect of the LookupText(8854) address built from the
                 // protocol and Av, then query two endpoints with the id taken from the redirect
                 // target, one for the part name and one for the CID.
-                if (v == 0)
+                if (Cid == 0)
                 {
-                    string mcc = (string)Get302Url(FormatString(LookupText(8854), Common.PublicConfig.HttpProt, Av));
-                    if (IsNotEqual(mcc, ""))
+                    string RedirectUrl = (string)Get302Url(FormatString(LookupText(8854), Common.PublicConfig.HttpProt, Av));
+                    if (IsNotEqual(RedirectUrl, ""))
                     {
-                        var mcc2 = (string)ExtractText(mcc, LookupText(8928), "", false, 0);
-                        var mostr = (string)HttpGet(ConcatFour(Common.PublicConfig.HttpProt, LookupText(8934), mcc2, LookupText(9018)), "", false);
-                        var Result = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(mostr);
+                        var RedirectId = (string)ExtractText(RedirectUrl, LookupText(8928), "", false, 0);
+                        var Json = (string)HttpGet(ConcatFour(Common.PublicConfig.HttpProt, LookupText(8934), RedirectId, LookupText(9018)), "", false);
+                        var Result = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(Json);
                         // Nested casts through three dictionary levels; any missing key or wrong
-                        // type throws, and the outer catch then returns v, which is still 0, with
+                        // type throws, and the outer catch then returns Cid, which is still 0, with
                         // PartName left empty.
                         PartName = ((Dictionary<string, object>)((Dictionary<string, object>)Result[(string)LookupText(3392)])[(string)LookupText(9032)])[(string)LookupText(9064)].ToString();
                         PartName = (string)HtmlDecode(PartName);
-                        // The POST is sent without a cookie, unlike the page fetch at line 338,
+                        // The POST is sent without a cookie, unlike the page fetch above,
                         // which passes the Bilibili cookie.
-                        mostr = (string)PostHttp(ConcatTwo(Common.PublicConfig.HttpProt, LookupText(9086)), ConcatTwo(LookupText(9174), mcc2), "", false);
-                        Result = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(mostr);
-                        v = ToInt32(((Dictionary<string, object>)Result[(string)LookupText(3392)])[(string)LookupText(4136)]);
+                        Json = (string)PostHttp(ConcatTwo(Common.PublicConfig.HttpProt, LookupText(9086)), ConcatTwo(LookupText(9174), RedirectId), "", false);
+                        Result = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(Json);
+                        Cid = ToInt32(((Dictionary<string, object>)Result[(string)LookupText(3392)])[(string)LookupText(4136)]);
                     }
                 }
             }
             catch { }
-            return v;
+            return Cid;
         }
 
         /// <summary>
@@ -454,7 +454,7 @@ namespace Dal
                     SetHeader(GetHeaders(wc), LookupText(9362), LookupText(9380));
                     // The uploader id goes into the request body; any network or JSON failure is
                     // swallowed and leaves UpImage as it was.
-                    htmlCode = (string)UploadString2(wc, ConcatTwo(Common.PublicConfig.HttpProt, LookupText(9450)), LookupText(9536), ConcatTwo(LookupText(9548), GetMid(VideoInfo)));
+                    htmlCode = (string)UploadString(wc, ConcatTwo(Common.PublicConfig.HttpProt, LookupText(9450)), LookupText(9536), ConcatTwo(LookupText(9548), GetMid(VideoInfo)));
 
                     var upInfo = Common.JsonToDictionary.JsonToObject<Mode.Bilibili.BiliUpInfo>(htmlCode);
                     SetUpImage(VideoInfo, GetUpFace(GetData(upInfo)));
@@ -494,7 +494,7 @@ namespace Dal
         }
 
         internal static void SetGraphVersion(object Video, object Value) => ((Mode.BiliVideo)Video).GraphVersion = (string)Value;
-        internal static bool Contains2(object Text, object Value) => ((string)Text).Contains((string)Value);
+        internal static bool ContainsText(object Text, object Value) => ((string)Text).Contains((string)Value);
 
         internal static bool AreEqual(object First, object Second)
         {
@@ -634,14 +634,14 @@ namespace Dal
         internal static object GetHeaders(object Client) => ((System.Net.WebClient)Client).Headers;
 
         internal static void SetHeader(object Headers, object Name, object Value) => ((System.Collections.Specialized.NameValueCollection)Headers).Set((string)Name, (string)Value);
-        internal static object UploadString2(object Client, object Url, object Method, object Body) => ((System.Net.WebClient)Client).UploadString((string)Url, (string)Method, (string)Body);
+        internal static object UploadString(object Client, object Url, object Method, object Body) => ((System.Net.WebClient)Client).UploadString((string)Url, (string)Method, (string)Body);
         internal static object GetData(object UpInfo) => ((Mode.Bilibili.BiliUpInfo)UpInfo).Data;
         internal static object GetUpFace(object UpData) => ((Mode.Bilibili.BiliUpInfo.BiliUpInfo_Data)UpData).Face;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int FormatCID(int Cid, BiliVideo VideoInfo, Dictionary<string, object> Temp)
         {
-            var cid = Cid;
+            var OriginalCid = Cid;
             // Both keys must be present; otherwise the passed Cid is returned unchanged.
             if (Temp.ContainsKey((string)LookupText(9560)) && Temp.ContainsKey((string)LookupText(4030)))
             {
@@ -650,7 +650,7 @@ namespace Dal
                 // the original Cid is restored, so the result is 0 only if every source is 0.
                 if (Cid == 0 && VideoInfo.DownLoadData.Count > 0) { Cid = VideoInfo.DownLoadData[0].Cid; }
 
-                if (Cid == 0) Cid = cid;
+                if (Cid == 0) Cid = OriginalCid;
                 return Cid;
             }
             return Cid;

@@ -30,20 +30,20 @@ namespace Dal
                 url = string.Format(GetStringById(9606), PublicConfig.HttpProt, PublicConfig.AppID, Cid, t, sign);
                 responseContent = NewC.GET_HTTP(url, "", false);
                 dic = JsonToDictionary.JsonToObject<Dictionary<string, object>>(responseContent);
-                Mode.ReturnData rd = new Mode.ReturnData();
+                Mode.ReturnData result = new Mode.ReturnData();
                 // Missing keys or non-numeric values throw and land in the catch.
-                rd.Code = Convert.ToInt32(dic[GetStringById(2024)]);
-                rd.Msg = dic[GetStringById(9758)].ToString();
-                rd.Data = dic[GetStringById(9768)].ToString();
-                return rd;
+                result.Code = Convert.ToInt32(dic[GetStringById(2024)]);
+                result.Msg = dic[GetStringById(9758)].ToString();
+                result.Data = dic[GetStringById(9768)].ToString();
+                return result;
             }
             catch
             {
-                Mode.ReturnData rd = new Mode.ReturnData();
-                rd.Code = 0;
-                rd.Msg = string.Empty;
-                rd.Data = string.Empty;
-                return rd;
+                Mode.ReturnData result = new Mode.ReturnData();
+                result.Code = 0;
+                result.Msg = string.Empty;
+                result.Data = string.Empty;
+                return result;
             }
         }
         /// <summary>
@@ -54,24 +54,24 @@ namespace Dal
         public static void AnalysisClick(int CID, int Type = 0)
         {
             // Runs on a new thread per call so the caller never waits on the POST.
-            new Thread(new ParameterizedThreadStart(SendClickStat)).Start(new object[] { CID, Type });
+            new Thread(SendClickStat).Start(new object[] { CID, Type });
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void SendClickStat(object o)
+        private static void SendClickStat(object state)
         {
             bool exist = false;
-            int cid = (int)((object[])o)[0];
-            int type = (int)((object[])o)[1];
-            string ck = string.Format(GetStringById(9778), cid, type);
+            int cid = (int)((object[])state)[0];
+            int type = (int)((object[])state)[1];
+            string key = string.Format(GetStringById(9778), cid, type);
             // The key joins cid and type, so each pair is posted at most once while
             // analysisClickList keeps it; the check and the add run under one lock.
             lock (PublicConfig.analysisClickList)
             {
-                exist = PublicConfig.analysisClickList.Contains(ck);//是否该用户已经请求过访问统计
+                exist = PublicConfig.analysisClickList.Contains(key);//是否该用户已经请求过访问统计
                 if (!exist)
                 {
                     // The key is added before the POST, so a failed POST is not retried.
-                    PublicConfig.analysisClickList.Add(ck);
+                    PublicConfig.analysisClickList.Add(key);
                 }
                 else
                 {

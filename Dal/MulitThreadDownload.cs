@@ -66,7 +66,7 @@ namespace Dal
                 }
                 else
                 {
-                    progress = (float)allDownloadSize / (float)fileSize * 100;
+                    progress = (float)allDownloadSize / fileSize * 100;
                 }
                 return progress;
             }
@@ -360,7 +360,7 @@ namespace Dal
             //剩余需下载的大小
             long leftDown = needDown;
             //每块的大小
-            long pplength = (long)(PublicConfig.DLength * 1024 * 1024);
+            long chunkLength = (long)(PublicConfig.DLength * 1024 * 1024);
             List<string> child = new List<string>();//保存块文件路径
             while (leftDown > 0)
             {
@@ -375,16 +375,16 @@ namespace Dal
                 // End of this chunk: start offset plus chunk length minus one, because HTTP byte
                 // ranges are inclusive. Example: part starting at 1000 with 1 MB chunks gives the
                 // first chunk 1000-1049575.
-                long ppmax = needDown - leftDown + pplength + process[0] - 1;
+                long chunkEnd = needDown - leftDown + chunkLength + process[0] - 1;
                 // The last chunk of a part runs to the part's inclusive end offset.
-                if (leftDown <= pplength)
+                if (leftDown <= chunkLength)
                 {
-                    ppmax = process[1];
+                    chunkEnd = process[1];
                 }
-                long[] downs = new long[] { needDown - leftDown + process[0], ppmax };
+                long[] downs = new long[] { needDown - leftDown + process[0], chunkEnd };
                 // This may go negative on the last chunk, which ends the loop; chunk offsets are
                 // derived from it, so it must be updated only after they are computed.
-                leftDown -= pplength;
+                leftDown -= chunkLength;
                 // Chunk files are named by their inclusive byte range, so a rerun finds the same
                 // name and GetDownAll can skip a chunk already saved at full length.
                 string chunkPath = string.Format("{0}_{1}_{2}", childPath.Replace(".tmp", ""), downs[0], downs[1]);
@@ -430,7 +430,7 @@ namespace Dal
                 long needDown = down[1] - down[0];
                 //当前已经下载的大小
                 long nowDown = 0;
-                int warm = 0;
+                int errorCount = 0;
                 while (nowDown < needDown)
                 {
                     //扣除上次失败时累计的下载大小
@@ -457,9 +457,9 @@ namespace Dal
                         ReadWriteTimeout = 15000,
                         Timeout = 15000,
                     };
-                    RestSharp.RestRequest re = new RestSharp.RestRequest(RestSharp.Method.GET);
+                    RestSharp.RestRequest request = new RestSharp.RestRequest(RestSharp.Method.GET);
                     //必须添加cookie信息，否则会出现请求400
-                    re.AddHeader("Cookie", PublicConfig.BilibiliCookie);
+                    request.AddHeader("Cookie", PublicConfig.BilibiliCookie);
                     if (isMoblie)
                     {
                         client.UserAgent = PublicConfig.HTTP_UserAgentMobile;
@@ -467,12 +467,12 @@ namespace Dal
                     else
                     {
                         client.UserAgent = PublicConfig.HTTP_UserAgent;
-                        re.AddHeader("Referer", string.Format(PublicString.BilibiliVideoUrl, (devDownInfo.Pinfo.Av)));
+                        request.AddHeader("Referer", string.Format(PublicString.BilibiliVideoUrl, (devDownInfo.Pinfo.Av)));
                     }
                     // Inclusive byte range requested from the server; it must match the chunk
                     // offsets computed by the caller.
-                    re.AddHeader("Range", string.Format("bytes={0}-{1}", down[0], down[1]));
-                    re.ResponseWriter = (stm) =>
+                    request.AddHeader("Range", string.Format("bytes={0}-{1}", down[0], down[1]));
+                    request.ResponseWriter = (stm) =>
                     {
                         int size = 10240;
                         byte[] bytes = new byte[size];
@@ -512,7 +512,7 @@ namespace Dal
                             count = stm.Read(bytes, 0, size);
                         }
                     };
-                    var request = client.Execute(re);
+                    client.Execute(request);
                     stream.Close();
                     if (isPause) return false;
                     // Either size is accepted: needDown + 1 is the full inclusive range, and
@@ -524,7 +524,7 @@ namespace Dal
                     }
                     // After MaxDownloadErrorNum failed attempts the chunk fails, and DownFileTask
                     // then stops the whole download.
-                    if (warm++ >= PublicConfig.MaxDownloadErrorNum)
+                    if (errorCount++ >= PublicConfig.MaxDownloadErrorNum)
                     {
                         OutT($"保存文件路径（{path}），>{PublicConfig.MaxDownloadErrorNum}次代理下载不成功，本次下载停止");
                         return false;
@@ -536,9 +536,9 @@ namespace Dal
                     url.Add(lastUrl);
                     Thread.Sleep(6000);
                 }
-                OutT($"保存文件路径（{path}），下载该文件代理链接错误次数>{warm}次，大于错误下载限制{PublicConfig.MaxDownloadErrorNum}次，本次下载停止");
+                OutT($"保存文件路径（{path}），下载该文件代理链接错误次数>{errorCount}次，大于错误下载限制{PublicConfig.MaxDownloadErrorNum}次，本次下载停止");
                 //每当重试5次时，就重新获取下载链接
-                if (warm % 5 == 0)
+                if (errorCount % 5 == 0)
                 {
                     //保持一个有效的地址
                     url = GetRightDownUrl();
@@ -604,15 +604,15 @@ namespace Dal
                 // Parts are fileSize / maxThread bytes; the last part also takes the remainder.
                 // Example: 10 bytes over 3 threads gives 0-2, 3-5 and 6-10. The last end offset is
                 // fileSize, one byte past the final byte; the Range header asks for it anyway.
-                long pplength = fileSize / maxThread;
+                long chunkLength = fileSize / maxThread;
                 long min = fileSize % maxThread;
-                var process = new List<long> { index * pplength };
+                var process = new List<long> { index * chunkLength };
                 if (maxThread - 1 == index) //最后一块包含余数
-                    process.Add(index * pplength + pplength + min);
+                    process.Add(index * chunkLength + chunkLength + min);
                 else
-                    process.Add(index * pplength + pplength - 1);
-                var process_i = new long[] { process[0], process[1] };
-                OutT($@"Attemp：{process_i[0]}-{process_i[1]}");
+                    process.Add(index * chunkLength + chunkLength - 1);
+                var range = new long[] { process[0], process[1] };
+                OutT($@"Attemp：{range[0]}-{range[1]}");
                 Thread child = new Thread(DownFileTask)
                 {
                     IsBackground = true,
@@ -620,7 +620,7 @@ namespace Dal
                 threads.Add(child);
                 // Each part thread gets its temp path and its inclusive range packed into an
                 // object array, and unpacks them in DownFileTask.
-                child.Start(new object[] { url, process_i });
+                child.Start(new object[] { url, range });
                 // Thread starts are spaced by one second.
                 Thread.Sleep(1000);
             }

@@ -28,7 +28,7 @@ namespace Dal.bi
             }
             PublicConfig.BilibiliCookie = Common.Aes.Decrypt_AES(File.ReadAllText(PublicConfig.BilibiliCookieFilePath));
             // An empty decrypted cookie counts as signed out.
-            IsLogin = PublicConfig.BilibiliCookie == string.Empty ? false : true;
+            IsLogin = PublicConfig.BilibiliCookie != string.Empty;
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Dal.bi
             //读取用户数据
             //接口 x / web - interface / nav
             //参数 NONE
-            string url = string.Format("https://api.bilibili.com/x/web-interface/nav");
+            string url = "https://api.bilibili.com/x/web-interface/nav";
             while (true)
             {
                 try
@@ -50,12 +50,12 @@ namespace Dal.bi
                     string json = Common.NewC.GET_HTTP(url, PublicConfig.BilibiliCookie, false);
                     Dictionary<string, object> accountInfo = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(json);
                     string userJson = Common.NewC.GET_HTTP(PublicConfig.HttpProt + UserDataPath, PublicConfig.BilibiliCookie, false);
-                    Dictionary<string, object> throwError = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(userJson);
+                    Dictionary<string, object> userData = Common.JsonToDictionary.JsonToObject<Dictionary<string, object>>(userJson);
 
-                    Dictionary<string, object> data = throwError["data"] as Dictionary<string, object>;
+                    Dictionary<string, object> data = userData["data"] as Dictionary<string, object>;
                     // The login check uses only the second response; if it throws before this
                     // point, the catch applies instead.
-                    if ((bool)data["isLogin"] == false)
+                    if (!(bool)data["isLogin"])
                     {
                         // Post-increment means errCount is compared before it grows, so passes 0
                         // to 3 retry and the fifth consecutive not-logged-in reply returns the
@@ -74,7 +74,7 @@ namespace Dal.bi
                     Dictionary<string, object> accountData = accountInfo["data"] as Dictionary<string, object>;
                     Dictionary<string, object> level_info = data["level_info"] as Dictionary<string, object>;
                     // TryParse makes a non-numeric next_exp become 0 instead of throwing.
-                    int.TryParse(level_info["next_exp"].ToString(), out int temp_next_exp);
+                    int.TryParse(level_info["next_exp"].ToString(), out int nextExp);
                     biliUserInfo = new BiliUserInfo
                     {
                         Mid = Convert.ToInt32(data[Resources.EvjfMw.aub]),
@@ -84,7 +84,7 @@ namespace Dal.bi
                         Coins = -1,
                         BCoins = Convert.ToInt32(accountData["bcoin_balance"]),
                         Sign = "",
-                        Level_Info_Next_EXP = temp_next_exp,
+                        Level_Info_Next_EXP = nextExp,
                         Level_Info_Current_Level = Convert.ToInt32(level_info["current_level"]),
                         Level_Info_Current_Min = Convert.ToInt32(level_info["current_min"]),
                         Level_Info_Current_EXP = Convert.ToInt32(level_info["current_exp"]),
