@@ -1116,8 +1116,8 @@ namespace Dal
                     }
                     finally
                     {
-                        IDisposable i = Enumerator as IDisposable;
-                        if (i != null) DisposeObject(i);
+                        IDisposable Disposable = Enumerator as IDisposable;
+                        if (Disposable != null) DisposeObject(Disposable);
                     }
 
                     return 0;
